@@ -1,0 +1,38 @@
+using System;
+using PX.Data;
+
+namespace DorriDor
+{
+    [PXHidden]
+    [Serializable]
+    public class SSXmlHolder : PXBqlTable, IBqlTable
+    {
+        #region StartDate
+        public abstract class startDate : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlDateTime, DateTime>.Field<startDate>
+        {
+        }
+
+        [PXDateAndTimeAttribute]
+        [PXUIField(DisplayName = "Start Date" )]
+        public virtual DateTime? StartDate { get; set; }
+        #endregion
+        #region EndDate
+        public abstract class endDate : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlDateTime, DateTime>.Field<endDate>
+        {
+        }
+
+        [PXDateAndTimeAttribute]
+        [PXUIField(DisplayName = "End Date" )]
+        public virtual DateTime? EndDate { get; set; }
+        #endregion
+        #region Xml
+        public abstract class xml : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlString, string>.Field<xml>
+        {
+        }
+
+        [PXStringAttribute]
+        [PXUIField(DisplayName = "Xml" )]
+        public virtual String Xml { get; set; }
+        #endregion
+    }
+}
