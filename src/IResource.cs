@@ -5,7 +5,6 @@ namespace DorriDor
   using System.Collections.Generic;
   using Autofac;
   using CommonServiceLocator;
-  using DorriDor.Repository;
   using Serilog.Core;
 
   public interface ISSAssembleRequest<TEntity>

@@ -1,5 +1,6 @@
 /*
  * Holds the order-search URL template, where {0} takes an order number, plus JSON and GET strings.
+ * The order URL template, the authorization method and POST sit beside them.
  */
 namespace DorriDor
 {
@@ -9,7 +10,10 @@ namespace DorriDor
     public class SSApiRequestConstants
     {
         public const string UrlForOrder = "https://ssapi.dorridor.com/orders?orderNumber={0}";
+        public const string UrlForOrderDeletion = "https://ssapi.dorridor.com/orders/{0}";
+        public const string BasicAuthorizationMethod = "Basic";
         public const string ApplicationJson = "application/json";
+        public const string Post = "POST";
         public const string Get = "GET";
     }
 }

@@ -16,7 +16,7 @@ namespace DorriDor
 		/// <summary>
 		/// Parts are joined with no separator, so {"ab","c"} and {"a","bc"} give the same checksum.
 		/// </summary>
-		public static string GetMd5Sum(string[] str)
+		public static string GetMd5Sum(params string[] str)
 		{
 			var any = string.Join(string.Empty, str);
 			var md5Value = GetMd5Sum(any);

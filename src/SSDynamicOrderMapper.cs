@@ -10,7 +10,6 @@
 using System.Collections.Generic;
 using Serilog;
 using DorriDor.Orders;
-using DorriDor.Carriers;
 using PX.Objects.CS;
 using System;
 using System.Linq;

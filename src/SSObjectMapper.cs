@@ -79,9 +79,9 @@ namespace DorriDor
 
 					if (mappedRow == null || AcuMappedField == null) continue;
 					List<Dictionary<string, object>> dics;
-					// Stock item rows are keyed by line number, while header-level views use the
-					// order number.
-					if (AcuMappedField.ViewDisplayName == "Stock Item" && request.LineNbr != null)
+					// Stock item rows, and an order's warehouse rows, are keyed by line number, while
+					// header-level views use the order number.
+					if ((AcuMappedField.ViewDisplayName == "Stock Item" || (AcuMappedField.ViewDisplayName == "Warehouse" && request.EntityType == "Order")) && request.LineNbr != null)
 					{
 						dics = MappingValues.GetValue(new SSMappingKey(AcuMappedField.ViewDisplayName, request.LineNbr), null);
 					}

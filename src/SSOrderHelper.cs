@@ -36,7 +36,7 @@ namespace DorriDor
         {
             string responseFromServer = null;
 
-            var request = (HttpWebRequest) WebRequest.Create(string.Format("https://ssapi.dorridor.com/orders?orderNumber={0}", orderID));
+            var request = (HttpWebRequest) WebRequest.Create(string.Format(ApiBase("https://ssapi.dorridor.com/") + "orders?orderNumber={0}", orderID));
             request.Method = "GET";
             request.ContentType = "application/json";
             // PreAuthenticate sends the credentials with the first request instead of waiting for
@@ -96,7 +96,7 @@ namespace DorriDor
         {
             using var client = new HttpClient();
             
-            client.BaseAddress = new Uri("https://api.dorridor.com/");
+            client.BaseAddress = new Uri(ApiBase("https://api.dorridor.com/"));
             client.DefaultRequestHeaders.Add("api-key", ssSetup.DorriDorV2ApiKey);
 
             var response = client.GetAsync($"/v2/shipments/external_shipment_id/{externalShipmentId}").GetAwaiter().GetResult();
@@ -183,6 +183,16 @@ namespace DorriDor
         }
 
         /// <summary>
+        /// The DorriDor host given, unless the DORRIDOR_API_URL setting names another base address
+        /// for the v1 and v2 requests.
+        /// </summary>
+        private static string ApiBase(string dorriDorHost)
+        {
+            var url = Environment.GetEnvironmentVariable("DORRIDOR_API_URL");
+            return string.IsNullOrEmpty(url) ? dorriDorHost : url.TrimEnd('/') + "/";
+        }
+
+        /// <summary>
         /// Formats the date as round-trip ISO 8601 text, or the word null when it is missing, so
         /// the trace always shows a value.
         /// </summary>
@@ -200,7 +210,7 @@ namespace DorriDor
         {
             using var client = new HttpClient();
 
-            client.BaseAddress = new Uri("https://api.dorridor.com/");
+            client.BaseAddress = new Uri(ApiBase("https://api.dorridor.com/"));
             client.DefaultRequestHeaders.Add("api-key", settings.DorriDorV2ApiKey);
 
             StringContent content = new StringContent(jsonConvertedData, Encoding.UTF8, "application/json");

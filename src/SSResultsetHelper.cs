@@ -12,7 +12,7 @@ namespace DorriDor
 	{
 		#region Methods
 
-		public static List<Dictionary<string, object>> GetRowsAsDictionary(PXCache cache, IEnumerable<PXResult> result)
+		public static List<Dictionary<string, object>> GetRowsAsDictionary(this PXCache cache, IEnumerable<PXResult> result)
 		{
 			return result.Select(cache.ToDictionary).ToList();
 		}

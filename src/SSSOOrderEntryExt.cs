@@ -7,7 +7,6 @@
  */
 using Autofac;
 using PX.Data;
-using DorriDor.Logging;
 using System;
 using System.Linq;
 

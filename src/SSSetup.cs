@@ -70,6 +70,35 @@ namespace DorriDor
         [PXSelector(typeof(Search<CurrencyRateType.curyRateTypeID>), Filterable = true)]
         public String CurrencyRateType { get; set; }
         #endregion
+        #region EnableDorriDorV2
+        public abstract class enableDorriDorV2 : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlBool, bool>.Field<enableDorriDorV2>
+        {
+        }
+
+        [PXDBBool]
+        [PXDefault(false)]
+        [PXUIField(DisplayName = "Enable DorriDor V2")]
+        public virtual Boolean? EnableDorriDorV2 { get; set; }
+        #endregion
+        #region DorriDorV2ApiKey
+        public abstract class dorriDorV2ApiKey : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlString, string>.Field<dorriDorV2ApiKey>
+        {
+        }
+
+        [PXRSACryptString(512, IsUnicode = true, IsViewDecrypted = true)]
+        [PXUIField(DisplayName = "DorriDor V2 API Key")]
+        public virtual String DorriDorV2ApiKey { get; set; }
+        #endregion
+        #region EnableCustomQuantityMapping
+        public abstract class enableCustomQuantityMapping : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlBool, bool>.Field<enableCustomQuantityMapping>
+        {
+        }
+
+        [PXDBBool]
+        [PXDefault(false)]
+        [PXUIField(DisplayName = "Enable Custom Quantity Mapping")]
+        public virtual Boolean? EnableCustomQuantityMapping { get; set; }
+        #endregion
 
         #region ModifyShipViaonShipmentConfirmation
 
@@ -137,6 +166,16 @@ namespace DorriDor
         [PXUIField(DisplayName = "Adjust export date by")]
         public Int32? ShipDateAdjust { get; set; }
         #endregion
+        #region FutureExportDays
+        public abstract class futureExportDays : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlInt, int>.Field<futureExportDays>
+        {
+        }
+
+        [PXDBInt]
+        [PXDefault(0)]
+        [PXUIField(DisplayName = "Future Export Days")]
+        public virtual Int32? FutureExportDays { get; set; }
+        #endregion
         #region EnablePartialShipmentSupport
         public abstract class enableSupportPartialShipment : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlBool, bool>.Field<enableSupportPartialShipment>
         {
@@ -156,6 +195,16 @@ namespace DorriDor
         [PXUIField(DisplayName = "Import Freight cost value from DorriDor on Shipment Confirmation")]
         public virtual Boolean? ImportFreightCostvalue { get; set; }
 
+        #endregion
+        #region UpdateContentOfShipmentPackage
+        public abstract class updateContentOfShipmentPackage : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlBool, bool>.Field<updateContentOfShipmentPackage>
+        {
+        }
+
+        [PXDBBool]
+        [PXDefault(false)]
+        [PXUIField(DisplayName = "Update Content of Shipment Package")]
+        public virtual Boolean? UpdateContentOfShipmentPackage { get; set; }
         #endregion
         #region Replace blank Bill To/Ship To Company Name with Customer Name
         public abstract class replaceCompanyName : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlBool, bool>.Field<replaceCompanyName>
@@ -196,6 +245,17 @@ namespace DorriDor
         [PXRSACryptString(512, IsUnicode = true, InputMask = "", IsViewDecrypted = true)]
         [PXUIField(DisplayName = "Confirm API Password")]
         public String ConfirmApiPassword { get; set; }
+        #endregion
+
+        #region ConvertWeight
+        public abstract class convertWeight : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlBool, bool>.Field<convertWeight>
+        {
+        }
+
+        [PXDBBool]
+        [PXDefault(false)]
+        [PXUIField(DisplayName = "Convert Weight Using UOM Conversion")]
+        public virtual Boolean? ConvertWeight { get; set; }
         #endregion
 
         #region WeightUnit

@@ -392,7 +392,7 @@ namespace DorriDor
 
                     CurrencyInfo info = CurrencyInfoAttribute.SetDefaults<SOShipment.curyInfoID>(shipmentGraph.CurrentDocument.Cache, shipmentGraph.CurrentDocument.Current);
                     if (info != null)
-                        shipmentGraph.CurrentDocument.Cache.SetValue<SOShipment.curyID>(shipmentGraph.CurrentDocument.Cache, sOOrder.CuryID);
+                        shipmentGraph.CurrentDocument.Cache.SetValue<SOShipment.curyID>(shipmentGraph.CurrentDocument.Current, sOOrder.CuryID);
 
                     if (shipmentGraph.currencyinfo.Current == null)
                         info = shipmentGraph.currencyinfo.Select();
