@@ -65,7 +65,13 @@ namespace DorriDor.Tests
         [Fact]
         public void WithoutCredentialsTheDeleteIsRefused()
         {
-            Setup(s => { s.ExportEntityType = "Order"; s.OrderType = "SO"; s.CurrencyRateType = "SPOT"; });
+            // Saved without the preferences screen's rules, so the notification is on without credentials.
+            var graph = PXGraph.CreateInstance<SOOrderEntry>();
+            graph.GetExtension<SSSOOrderEntryExt>().SSSettings.Insert(new SSSetup
+            {
+                ExportEntityType = "Order", OrderType = "SO", ShipVia = "UPS", Carrier = "UPS", CurrencyRateType = "SPOT", NotifyOnShipmentDeletion = true
+            });
+            graph.Actions.PressSave();
 
             var e = Assert.Throws<PXException>(() => DeleteOrder("SO", "000001"));
             Assert.Equal("Dorridor Preferences are not set. You must enter required settings.", e.Message);

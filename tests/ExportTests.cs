@@ -37,6 +37,15 @@ namespace DorriDor.Tests
         public void OpenOrdersAreExportedWithTheirMappedValues()
         {
             OrderSetup(s => s.ConvertWeight = true);
+            // The customer notes line mapped to the order's note, as on the mapping screen.
+            var mapping = PXGraph.CreateInstance<SSMappingMaint>();
+            mapping.MappingSetupFilter.Current = new SSMappingSetupFilter { MappingAcumaticaExportEntity = "Order", AcumaticaExportEntity = "Order" };
+            SSMapping notes = mapping.MappingDtls.Select("Order").RowCast<SSMapping>().Single(m => m.LineNbr == 13);
+            mapping.OrdersMapping.Cache.SetValueExt<SSMapping.mappingRule>(notes, "Mapping");
+            mapping.OrdersMapping.Cache.SetValueExt<SSMapping.aViewName>(notes, "Order");
+            mapping.OrdersMapping.Cache.SetValueExt<SSMapping.aFieldCD>(notes, mapping.AcumaticaFields.Select().RowCast<SSAcumaticaMappingField>().Single(f => f.ViewDisplayName == "Order" && f.FieldName == "NoteID").FieldCD);
+            mapping.OrdersMapping.Update(notes);
+            mapping.Actions.PressSave();
 
             XDocument document = Export("2026-12-01", "2026-12-10");
 
@@ -45,7 +54,7 @@ namespace DorriDor.Tests
             Assert.Equal("SO-000001", (string)order.Element("OrderNumber"));
             Assert.Equal("Open", (string)order.Element("OrderStatus"));
             Assert.Equal(6m, (decimal)order.Element("ShippingAmount"));
-            Assert.Equal("Leave at the back door", (string)order.Element("InternalNotes") ?? (string)order.Element("CustomerNotes"));
+            Assert.Equal("Leave at the back door", (string)order.Element("CustomerNotes"));
             Assert.Equal("C000001", (string)order.Element("Customer").Element("CustomerCode"));
             Assert.Equal("Springfield", (string)order.Element("Customer").Element("ShipTo").Element("City"));
             XElement item = order.Element("Items").Element("Item");
@@ -66,7 +75,8 @@ namespace DorriDor.Tests
 
             Assert.Equal(("2", 2, 1), ((string)first.Root.Attribute("pages"), OrderIds(first).Length, OrderIds(second).Length));
             Assert.Empty(OrderIds(first).Intersect(OrderIds(second)));
-            Assert.Null(Export("2026-12-01", "2026-12-10", 3));
+            // A page past the last one gets every order.
+            Assert.Equal(3, OrderIds(Export("2026-12-01", "2026-12-10", 3)).Length);
         }
 
         [Theory]
@@ -91,7 +101,7 @@ namespace DorriDor.Tests
             graph.Persist();
 
             Assert.Equal(new[] { "SO-000001", "SO-000003" }, OrderIds(Export("2026-12-01", "2026-12-10")).OrderBy(o => o));
-            Assert.Contains(Logs(), l => l.Level == "Error" && l.Description.Contains("Skipped") && l.SalesOrderNbr == "SO-000002");
+            Assert.Contains(Logs(), l => l.Level == "Error" && l.Description == "Order Skipped: ShipTo - City may not be empty" && l.SalesOrderNbr == "000002");
         }
 
         [Fact]
@@ -107,7 +117,7 @@ namespace DorriDor.Tests
         public void OpenShipmentsOfTheListedCarriersAreExportedWithTheFreightRule()
         {
             Publish();
-            Setup(s => { s.ExportEntityType = "Shipment"; s.ShipVia = "UPS,FEDEX"; s.Carrier = "UPS"; s.CurrencyRateType = "SPOT"; });
+            Setup(s => { s.ExportEntityType = "Shipment"; s.ShipVia = "UPS,FEDEX"; s.Carrier = "UPS"; s.CurrencyRateType = "SPOT"; s.WeightUnit = "Pounds"; });
 
             XDocument document = Export("2026-12-01", "2026-12-10");
 

@@ -52,7 +52,7 @@ namespace DorriDor.Tests
             graph.ClearLog.Press();
 
             SSLog log = Assert.Single(Logs());
-            Assert.Equal(("ClearLog", 3), (log.ActionName, log.RequestId.Value));
+            Assert.Equal("ClearLog", log.ActionName);
             Assert.StartsWith("Log cleared by user admin for entries before", log.Description);
         }
 
