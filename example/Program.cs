@@ -520,7 +520,8 @@ namespace DorriDor.Example
             {
                 e = e.InnerException;
             }
-            return e.Message;
+            // A notice that does not deserialize says where, and its inner exception says why.
+            return e.InnerException == null ? e.Message : e.Message + " " + Message(e.InnerException);
         }
         #endregion
     }
