@@ -58,6 +58,8 @@ namespace DorriDor
                 if (order != null)
                 {
                     order.Customer = mapper.MapCustomer(entity.OrderNbr, mappings, ssMappingFields, lAcumappfields);
+                    // A customer that failed its mapping leaves the order out, as below, before its addresses are set.
+                    if (order.Customer == null) continue;
                     order.Customer.BillTo = mapper.MapBillTo(entity.OrderNbr, mappings, ssMappingFields, lAcumappfields);
                     order.Customer.ShipTo = mapper.MapShipTo(entity.OrderNbr, mappings, ssMappingFields, lAcumappfields);
                     order.Items = mapper.MapItems(entity.OrderNbr, mappings, ssMappingFields, lAcumappfields);

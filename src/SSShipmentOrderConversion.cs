@@ -55,6 +55,8 @@ namespace DorriDor
                 {
                     // Customer is assigned before BillTo and ShipTo because both are stored on it.
                     Shipment.Customer = mapper.MapCustomer(entity.ShipmentNbr, mappings, ssMappings, acumappings);
+                    // A customer that failed its mapping leaves the shipment out, as below, before its addresses are set.
+                    if (Shipment.Customer == null) continue;
                     Shipment.Customer.BillTo = mapper.MapBillTo(entity.ShipmentNbr, mappings, ssMappings, acumappings);
                     Shipment.Customer.ShipTo = mapper.MapShipTo(entity.ShipmentNbr, mappings, ssMappings, acumappings);
                     Shipment.Items = mapper.MapItems(entity.ShipmentNbr, mappings, ssMappings, acumappings);

@@ -90,18 +90,30 @@ namespace DorriDor.Tests
             Assert.Equal(expected.Split(','), OrderIds(Export("2026-12-03", "2026-12-03")).OrderBy(o => o));
         }
 
-        [Fact]
-        public void AnOrderWithoutARequiredValueIsLeftOutAndLogged()
+        [Theory]
+        [InlineData("ShipTo - City")]
+        [InlineData("Customer - CustomerCode")]
+        public void AnOrderWithoutARequiredValueIsLeftOutAndLogged(string missing)
         {
             OrderSetup();
+            // Customer 2's address or account code emptied; of the orders in range only SO-000002 is theirs.
             var graph = PXGraph.CreateInstance<SSOrderConversionDataMaint>();
-            SOAddress address = PXSelect<SOAddress, Where<SOAddress.addressID, Equal<Required<SOAddress.addressID>>>>.Select(graph, 2);
-            address.City = null;
-            graph.ShippingAddress.Update(address);
+            if (missing == "ShipTo - City")
+            {
+                SOAddress address = PXSelect<SOAddress, Where<SOAddress.addressID, Equal<Required<SOAddress.addressID>>>>.Select(graph, 2);
+                address.City = null;
+                graph.ShippingAddress.Update(address);
+            }
+            else
+            {
+                PX.Objects.CR.BAccount customer = PXSelect<PX.Objects.CR.BAccount, Where<PX.Objects.CR.BAccount.bAccountID, Equal<Required<PX.Objects.CR.BAccount.bAccountID>>>>.Select(graph, 2);
+                customer.AcctCD = null;
+                graph.BAccount.Update(customer);
+            }
             graph.Persist();
 
             Assert.Equal(new[] { "SO-000001", "SO-000003" }, OrderIds(Export("2026-12-01", "2026-12-10")).OrderBy(o => o));
-            Assert.Contains(Logs(), l => l.Level == "Error" && l.Description == "Order Skipped: ShipTo - City may not be empty" && l.SalesOrderNbr == "000002");
+            Assert.Contains(Logs(), l => l.Level == "Error" && l.Description == $"Order Skipped: {missing} may not be empty" && l.SalesOrderNbr == "000002");
         }
 
         [Fact]

@@ -73,6 +73,19 @@ namespace DorriDor.Tests
         }
 
         [Fact]
+        public void TheViewChoicesAreOnePerViewOfTheEntity()
+        {
+            Publish();
+            var graph = PXGraph.CreateInstance<SSMappingMaint>();
+            graph.MappingSetupFilter.Current = new SSMappingSetupFilter { MappingAcumaticaExportEntity = "Shipment" };
+
+            var choices = PXCustomSelectorAttribute.ListRecords(graph, typeof(SSMapping), nameof(SSMapping.AViewName)).Cast<SSAcumaticaMappingField>().ToList();
+
+            Assert.Equal(new[] { "Customer", "Document Details", "Shipment", "Shipping Address", "Shipping Contact", "Stock Item", "Warehouse" },
+                choices.Select(c => c.ViewDisplayName).OrderBy(v => v));
+        }
+
+        [Fact]
         public void AStaticLineIsLockedUntilEditedWhileCustomFieldsStayEditable()
         {
             Publish();

@@ -138,27 +138,6 @@ namespace PX.Data
             File.WriteAllText(path, root.ToString(Formatting.Indented));
         }
 
-        public static void Reset()
-        {
-            lock (Sync)
-            {
-                tables = new Dictionary<Type, List<StoredRow>>();
-                identities.Clear();
-                version++;
-            }
-        }
-
-        public static List<object> Rows(Type dacType)
-        {
-            DacInfo info = DacInfo.Get(dacType);
-            return Read(info.TableType).Select(row => Materialize(info, row)).ToList();
-        }
-
-        public static List<TDac> Rows<TDac>() where TDac : class, IBqlTable
-        {
-            return Rows(typeof(TDac)).Cast<TDac>().ToList();
-        }
-
         internal static long Version
         {
             get
