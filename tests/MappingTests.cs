@@ -13,8 +13,9 @@ namespace DorriDor.Tests
             graph.MappingSetupFilter.Current = new SSMappingSetupFilter { DorriDorMappingType = "Order" };
             graph.LoadDorriDorSchema.PressButton();
 
-            SSDorriDorMappingField orderId = graph.DorriDorFields.Select().RowCast<SSDorriDorMappingField>()
-                .Single(f => f.XPath == "Orders/Order/OrderID");
+            var fields = graph.DorriDorFields.Select().RowCast<SSDorriDorMappingField>().ToList();
+            Assert.Equal("7442E29D7D53E549B78D93C46B8CDCFC", fields.Single(f => f.XPath == "Orders").FieldCD);
+            SSDorriDorMappingField orderId = fields.Single(f => f.XPath == "Orders/Order/OrderID");
             // MD5 of the XPath alone, as the seeded line 3 (OrderID) names it.
             Assert.Equal("4AC987672FB7CEE5E31C7B4C9E51D083", orderId.FieldCD);
             Assert.Equal(new SSMappingHelper().GetFields("Order").Single(m => m.LineNbr == 3).SFieldCD, orderId.FieldCD);
