@@ -146,17 +146,7 @@ namespace DorriDor.Example
             Console.WriteLine("shipVia choices:   " + Choices(cache, row, nameof(SSSetup.ShipVia)));
             Console.WriteLine("orderType choices: " + Choices(cache, row, nameof(SSSetup.OrderType)));
 
-            try
-            {
-                graph.Save.Press();
-                Console.WriteLine("saved");
-                return 0;
-            }
-            catch (Exception e)
-            {
-                Console.WriteLine(Message(e));
-                return 1;
-            }
+            return Report(() => graph.Save.Press(), "saved");
         }
 
         private static string Choices(PXCache cache, object row, string field)
@@ -283,17 +273,7 @@ namespace DorriDor.Example
 
         private static int Validate(string file)
         {
-            try
-            {
-                SSXsdValidator.Validate(File.ReadAllText(file));
-                Console.WriteLine("valid");
-                return 0;
-            }
-            catch (Exception e)
-            {
-                Console.WriteLine(Message(e));
-                return 1;
-            }
+            return Report(() => SSXsdValidator.Validate(File.ReadAllText(file)), "valid");
         }
         #endregion
 
@@ -399,20 +379,7 @@ namespace DorriDor.Example
         }
 
         private static int Delete(PXGraph graph, Action delete)
-        {
-            try
-            {
-                delete();
-                graph.Actions.PressSave();
-                Console.WriteLine("deleted");
-                return 0;
-            }
-            catch (Exception e)
-            {
-                Console.WriteLine(Message(e));
-                return 1;
-            }
-        }
+            => Report(() => { delete(); graph.Actions.PressSave(); }, "deleted");
         #endregion
 
         #region Log
@@ -513,6 +480,22 @@ namespace DorriDor.Example
                 DateTime date => date.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture),
                 _ => Convert.ToString(value, CultureInfo.InvariantCulture)
             };
+
+        /// <summary>Runs the step and prints what it gives: the word for success, or the message that refused it.</summary>
+        private static int Report(Action step, string success)
+        {
+            try
+            {
+                step();
+                Console.WriteLine(success);
+                return 0;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(Message(e));
+                return 1;
+            }
+        }
 
         private static string Message(Exception e)
         {

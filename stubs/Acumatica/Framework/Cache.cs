@@ -651,10 +651,7 @@ namespace PX.Data
 
         private Entry FindByKeys(object data, bool loadFromStore)
         {
-            if (Info.Keys.Count == 0)
-            {
-                return FindSingle(loadFromStore);
-            }
+            // Without keys every row matches: a DAC without keys holds one row, as a setup table does.
             object[] keys = Info.Keys.Select(k => ValueFrom(data, k)).ToArray();
             if (keys.Any(k => k == null))
             {
@@ -666,29 +663,6 @@ namespace PX.Data
                 return entry;
             }
             PXDatabaseStore.StoredRow stored = PXDatabaseStore.FindByKeys(Info.TableType, Info.Keys, k => keys[Info.Keys.IndexOf(k)]);
-            if (stored == null)
-            {
-                return null;
-            }
-            if (byRid.TryGetValue(stored.Rid, out entry))
-            {
-                return entry;
-            }
-            object row = PXDatabaseStore.Materialize(Info, stored);
-            entry = new Entry { Row = row, Status = PXEntryStatus.Notchanged, Rid = stored.Rid, Stored = stored, Last = Snapshot(row) };
-            Add(entry);
-            return entry;
-        }
-
-        /// <summary>A DAC without keys holds one row, as a setup table does: any row locates it.</summary>
-        private Entry FindSingle(bool loadFromStore)
-        {
-            Entry entry = entries.FirstOrDefault(e => e.Status != PXEntryStatus.Deleted);
-            if (entry != null || !loadFromStore || !Info.IsStored)
-            {
-                return entry;
-            }
-            PXDatabaseStore.StoredRow stored = PXDatabaseStore.Read(Info.TableType).FirstOrDefault();
             if (stored == null)
             {
                 return null;

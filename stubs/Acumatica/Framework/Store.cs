@@ -159,7 +159,7 @@ namespace PX.Data
 
         internal static StoredRow FindByKeys(Type table, List<DacField> keys, Func<DacField, object> keyValue)
         {
-            if (keys.Count == 0 || keys.Any(k => keyValue(k) == null))
+            if (keys.Any(k => keyValue(k) == null))
             {
                 return null;
             }
