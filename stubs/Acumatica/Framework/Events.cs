@@ -21,9 +21,10 @@ namespace PX.Data
 
     public static class Events
     {
-        public sealed class FieldDefaulting<TDAC, TField> : IDefaultingEvent where TDAC : class, IBqlTable
+        /// <summary>What every typed event gives its handler: the row, as the handler's DAC, and its cache.</summary>
+        public abstract class RowEvent<TDAC> where TDAC : class, IBqlTable
         {
-            internal FieldDefaulting(PXCache cache, object row)
+            internal RowEvent(PXCache cache, object row)
             {
                 Cache = cache;
                 Row = (TDAC)row;
@@ -31,33 +32,32 @@ namespace PX.Data
 
             public TDAC Row { get; }
             public PXCache Cache { get; }
+        }
+
+        public sealed class FieldDefaulting<TDAC, TField> : RowEvent<TDAC>, IDefaultingEvent where TDAC : class, IBqlTable
+        {
+            internal FieldDefaulting(PXCache cache, object row) : base(cache, row)
+            {
+            }
+
             public object NewValue { get; set; }
             public bool Cancel { get; set; }
         }
 
-        public sealed class FieldSelecting<TDAC, TField> : ISelectingEvent where TDAC : class, IBqlTable
+        public sealed class FieldSelecting<TDAC, TField> : RowEvent<TDAC>, ISelectingEvent where TDAC : class, IBqlTable
         {
-            internal FieldSelecting(PXCache cache, object row)
+            internal FieldSelecting(PXCache cache, object row) : base(cache, row)
             {
-                Cache = cache;
-                Row = (TDAC)row;
             }
 
-            public TDAC Row { get; }
-            public PXCache Cache { get; }
             public object ReturnState { get; set; }
         }
 
-        public sealed class FieldUpdated<TDAC, TField> where TDAC : class, IBqlTable
+        public sealed class FieldUpdated<TDAC, TField> : RowEvent<TDAC> where TDAC : class, IBqlTable
         {
-            internal FieldUpdated(PXCache cache, object row)
+            internal FieldUpdated(PXCache cache, object row) : base(cache, row)
             {
-                Cache = cache;
-                Row = (TDAC)row;
             }
-
-            public TDAC Row { get; }
-            public PXCache Cache { get; }
         }
 
         /// <summary>The one-argument form: the DAC is the class that declares the field.</summary>
@@ -73,28 +73,19 @@ namespace PX.Data
             public PXCache Cache { get; }
         }
 
-        public sealed class RowSelected<TDAC> where TDAC : class, IBqlTable
+        public sealed class RowSelected<TDAC> : RowEvent<TDAC> where TDAC : class, IBqlTable
         {
-            internal RowSelected(PXCache cache, object row)
+            internal RowSelected(PXCache cache, object row) : base(cache, row)
             {
-                Cache = cache;
-                Row = (TDAC)row;
             }
-
-            public TDAC Row { get; }
-            public PXCache Cache { get; }
         }
 
-        public sealed class RowPersisting<TDAC> : IPersistingEvent where TDAC : class, IBqlTable
+        public sealed class RowPersisting<TDAC> : RowEvent<TDAC>, IPersistingEvent where TDAC : class, IBqlTable
         {
-            internal RowPersisting(PXCache cache, object row)
+            internal RowPersisting(PXCache cache, object row) : base(cache, row)
             {
-                Cache = cache;
-                Row = (TDAC)row;
             }
 
-            public TDAC Row { get; }
-            public PXCache Cache { get; }
             public PXDBOperation Operation { get; private set; }
 
             PXDBOperation IPersistingEvent.Operation
@@ -103,28 +94,18 @@ namespace PX.Data
             }
         }
 
-        public sealed class RowDeleting<TDAC> where TDAC : class, IBqlTable
+        public sealed class RowDeleting<TDAC> : RowEvent<TDAC> where TDAC : class, IBqlTable
         {
-            internal RowDeleting(PXCache cache, object row)
+            internal RowDeleting(PXCache cache, object row) : base(cache, row)
             {
-                Cache = cache;
-                Row = (TDAC)row;
             }
-
-            public TDAC Row { get; }
-            public PXCache Cache { get; }
         }
 
-        public sealed class RowUpdated<TDAC> where TDAC : class, IBqlTable
+        public sealed class RowUpdated<TDAC> : RowEvent<TDAC> where TDAC : class, IBqlTable
         {
-            internal RowUpdated(PXCache cache, object row)
+            internal RowUpdated(PXCache cache, object row) : base(cache, row)
             {
-                Cache = cache;
-                Row = (TDAC)row;
             }
-
-            public TDAC Row { get; }
-            public PXCache Cache { get; }
         }
     }
 }
