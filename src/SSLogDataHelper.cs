@@ -59,7 +59,7 @@ namespace DorriDor
 			log.ShipmentNbr = logEvent.Properties["ShipmentNbr"].RemoveNonAlphanumerical();
 			log.Level = logEvent.Level.ToString();
 			log.ShipNotifyData = logEvent.Properties["ShipNotifyData"].ToString();
-			log.Description = logEvent.RenderMessage(_context.FormatProvider);
+			log.Description = logEvent.RenderMessage(_context?.FormatProvider);
 		}
 	}
 }

@@ -97,7 +97,7 @@ namespace DorriDor
                             + SSMessages.SSDeleteNotify2 + userName
                             + SSMessages.SSDeleteNotify3;
 
-                            this._logger.Information(props, message);
+                            this._logger.Error(props, message);
 
                             // An exception thrown from RowDeleting cancels the deletion and shows
                             // this text to the user.
@@ -109,7 +109,7 @@ namespace DorriDor
                                 SSMessages.SSNoShipmentsExist2 + userName +
                                 SSMessages.SSNoShipmentsExist3;
 
-                            this._logger.Error(props, message);
+                            this._logger.Information(props, message);
                         }
                         
                     }

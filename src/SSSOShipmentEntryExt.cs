@@ -157,14 +157,14 @@ namespace DorriDor
             if (orderResponseInfo != null && orderResponseInfo.orderId != null && orderResponseInfo.orderStatus != "cancelled")
             {
               message = "Shipment " + shipmentNbr + " could not be deleted by user " + userName + ". There is an active shipment with the same number in the DorriDor account";
-              _logger.Information(logprops, message);
+              _logger.Error(logprops, message);
 
               throw new PXException("An order with the same number is already active in the DorriDor account. Please delete or cancel the order in DorriDor to be able to delete it in Acumatica.");
             }
             else
             {
               message = "Shipment " + shipmentNbr + " deleted by user " + userName + ". No active shipment with the same number in the DorriDor account";
-              _logger.Error(logprops, message);
+              _logger.Information(logprops, message);
             }
           }
         }

@@ -120,7 +120,7 @@ namespace DorriDor
         [PXDBString(50, IsUnicode = true, InputMask = "")]
         [PXDefault]
         [PXUIField(DisplayName = "Carrier", Visibility = PXUIVisibility.SelectorVisible, Required = true)]
-        [PXSelector(typeof(Search<Carrier.carrierID, Where<Carrier.isExternal, Equal<False>, And<Carrier.calcMethod, Equal<SSExportEntitesConstants.manualCalcMethod>>>>), Filterable = true, DescriptionField=typeof(Terms.descr))]
+        [PXSelector(typeof(Search<Carrier.carrierID, Where<Carrier.isExternal, Equal<False>, And<Carrier.calcMethod, Equal<SSExportEntitesConstants.manualCalcMethod>>>>), Filterable = true, DescriptionField=typeof(Carrier.description))]
         public String Carrier { get; set; }
         #endregion
         #region DefaultBox

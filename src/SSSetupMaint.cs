@@ -164,10 +164,10 @@ namespace DorriDor
          PXUIFieldAttribute.SetEnabled<SSSetup.dorriDorV2ApiKey>(e.Cache, row, row.EnableDorriDorV2 == true);
 
          // With V2 off, passing null clears any message on the field; with V2 on, the notice is
-         // raised at Error level rather than Warning.
+         // raised at Warning level, as a hint like the others.
          e.Cache.RaiseExceptionHandling<SSSetup.enableCustomQuantityMapping>(row, row.EnableCustomQuantityMapping,
             row.EnableDorriDorV2 == true ? new PXSetPropertyException<SSSetup.enableCustomQuantityMapping>(
-            "Enabling Custom Quantity Mapping changes how item quantities are mapped to DorriDor. Make sure your quantity mapping rules are configured correctly before enabling this option, since it affects all future shipment syncs.", PXErrorLevel.Error) : null);
+            "Enabling Custom Quantity Mapping changes how item quantities are mapped to DorriDor. Make sure your quantity mapping rules are configured correctly before enabling this option, since it affects all future shipment syncs.", PXErrorLevel.Warning) : null);
 
          e.Cache.RaiseExceptionHandling<SSSetup.convertWeight>(row, row.ConvertWeight, new PXSetPropertyException<SSSetup.convertWeight>(
             "When selected, item weights are converted from the system weight UOM to the selected Weight Unit using the global conversions defined on the Units of Measure screen.", PXErrorLevel.Warning));

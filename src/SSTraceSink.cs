@@ -20,10 +20,11 @@ namespace DorriDor
         public void Emit(LogEvent logEvent)
         {
             // Debug and Information both become trace information, and Error and Fatal both become
-            // trace errors. Verbose, and any level not listed, goes to the default branch and
+            // trace errors. Verbose becomes trace information too; any level not listed goes to the default branch and
             // throws.
             switch (logEvent.Level)
             {
+                case LogEventLevel.Verbose:
                 case LogEventLevel.Debug:
                 case LogEventLevel.Information:
                     PXTrace.WriteInformation(logEvent.ToTraceMessage(_formatProvider));

@@ -43,7 +43,7 @@ namespace DorriDor.Tests
                 Assert.StartsWith("An order with the same number is already active in the DorriDor account.", e.Message);
             }
             Assert.NotNull(Read<SOOrder>(o => o.OrderType == "SO" && o.OrderNbr == "000001"));
-            Assert.Contains(Logs(), l => l.ActionName == "Deletion" && l.SalesOrderNbr == "000001" && l.Level == "Information");
+            Assert.Contains(Logs(), l => l.ActionName == "Deletion" && l.SalesOrderNbr == "000001" && l.Level == "Error");
         }
 
         [Theory]
@@ -105,7 +105,7 @@ namespace DorriDor.Tests
                 DeleteShipment("SH000011");
             }
             Assert.Null(Read<SOShipment>(s => s.ShipmentNbr == "SH000011"));
-            Assert.Equal(new[] { "Information", "Error" }, Logs().Where(l => l.ShipmentNbr == "SH000011").Select(l => l.Level));
+            Assert.Equal(new[] { "Error", "Information" }, Logs().Where(l => l.ShipmentNbr == "SH000011").Select(l => l.Level));
         }
     }
 }

@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Autofac;
 using PX.Data;
+using Serilog.Events;
+using Serilog.Parsing;
 using Xunit;
 
 namespace DorriDor.Tests
@@ -32,6 +36,28 @@ namespace DorriDor.Tests
                 (log.RequestId.Value, log.ExportEntityType, log.ActionName, log.SalesOrderNbr, log.Level, log.Description));
             Assert.Contains("<Orders/>", log.ShipNotifyData);
             Assert.NotNull(log.LastModifiedDateTime);
+        }
+
+        [Fact]
+        public void AHelperWithoutAContextStillSavesTheRow()
+        {
+            var properties = new Dictionary<string, object> { ["RequestID"] = 7, ["EntityType"] = "Order", ["ActionName"] = "Export", ["SalesOrderNbr"] = "SO-000001", ["ShipmentNbr"] = "", ["ShipNotifyData"] = "" };
+            new SSLogDataHelper().Write(new LogEvent(DateTimeOffset.Now, LogEventLevel.Information, null, new MessageTemplateParser().Parse("Exported 1 order"),
+                properties.Select(p => new LogEventProperty(p.Key, new ScalarValue(p.Value)))));
+
+            Assert.Equal("Exported 1 order", Assert.Single(Logs()).Description);
+        }
+
+        [Fact]
+        public void AVerboseEventIsTraced()
+        {
+            TextWriter error = Console.Error;
+            var trace = new StringWriter();
+            Console.SetError(trace);
+            try { Logger().Verbose(Properties(7), "checked the order"); }
+            finally { Console.SetError(error); }
+
+            Assert.Contains("Description: checked the order", trace.ToString());
         }
 
         [Fact]

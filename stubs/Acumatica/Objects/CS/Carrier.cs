@@ -16,6 +16,13 @@ namespace PX.Objects.CS
         public virtual string CarrierID { get; set; }
         #endregion
 
+        #region Description
+        public abstract class description : PX.Data.BQL.BqlString.Field<description> { }
+        [PXDBString(255, IsUnicode = true)]
+        [PXUIField(DisplayName = "Description")]
+        public virtual string Description { get; set; }
+        #endregion
+
         #region IsExternal
         public abstract class isExternal : PX.Data.BQL.BqlBool.Field<isExternal> { }
         [PXDBBool]
