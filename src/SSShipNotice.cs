@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using DorriDor.Shipment;
 using System.Xml.Serialization;
 
@@ -28,13 +29,13 @@ namespace DorriDor
         bool _notifyCustomer;
 
         [XmlElement("LabelCreateDate")]
-        public string LabelCreateDate { get => _createDate.ToString("MM/dd/yyyy HH:mm"); set => _createDate = DateTime.Parse(value); }
+        public string LabelCreateDate { get => _createDate.ToString("MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture); set => _createDate = DateTime.Parse(value, CultureInfo.InvariantCulture); }
 
         [XmlIgnore]
         DateTime _createDate;
 
         [XmlElement("ShipDate")]
-        public string ShipDate { get => _shipDate.ToString("MM/dd/yyyy HH:mm"); set => _shipDate = DateTime.Parse(value); }
+        public string ShipDate { get => _shipDate.ToString("MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture); set => _shipDate = DateTime.Parse(value, CultureInfo.InvariantCulture); }
 
         [XmlIgnore]
         DateTime _shipDate;

@@ -26,6 +26,7 @@ using PX.Data.BQL.Fluent;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -240,7 +241,6 @@ namespace DorriDor
                                 // Confirms the first shipment in the list in a separate graph
                                 // instance and returns its status.
                                 ConfirmShipment(list.FirstOrDefault().ShipmentNbr, out status);
-                                ts.Complete();
 
                                 // Rereads the shipment so the logged status comes from the saved
                                 // record; if it is not found, the status from ConfirmShipment is
@@ -266,6 +266,7 @@ namespace DorriDor
                                     logger.Error(loggerProps, "Shipment Updated but the Shipment is not Confirmed.Please check the log for more information");
                                 }
                             }
+                            ts.Complete();
                         }
                     }
                     else
@@ -311,7 +312,7 @@ namespace DorriDor
             }
             catch (Exception ex)
             {
-                // After the error is logged, if the update had completed, confirmation is tried
+                // After the error is logged, if the update had completed, it is applied again and confirmation is tried
                 // once more on a cleared graph outside the transaction, and a failure there is
                 // thrown. Otherwise the original exception is thrown again.
                 logger.Error(loggerProps, ex.Message);
@@ -325,6 +326,7 @@ namespace DorriDor
                         shipmentGraph.Document.Current = shipmentGraph.Document.Search<SOShipment.shipmentNbr>(shipNotice.OrderId.Text);
                         if (shipmentGraph.Document.Current != null)
                         {
+                            UpdateShipment(shipmentGraph, shipNotice, settings);
                             var extention = shipmentGraph.GetExtension<ConfirmShipmentExtension>();
                             extention.PrepareShipmentForConfirmation(shipmentGraph.Document.Current);
                             PXGraph origGraph = shipmentGraph.GetOrigDocumentGraph(shipmentGraph.Document.Current.OrigDocumentType);
@@ -334,7 +336,7 @@ namespace DorriDor
                     }
                     catch (Exception subEx)
                     {
-                        logger.Error(loggerProps, ex.Message);
+                        logger.Error(loggerProps, subEx.Message);
                         throw subEx;
                     }
                 }
@@ -470,11 +472,11 @@ namespace DorriDor
                 // Carrier and service are cut to 30 characters. Example: a 35-character service
                 // keeps its first 30. A missing element gives null.
                 shipmentExtension.UsrSSCarrier = shipNotice is null || shipNotice?.Carrier?.Text.Length <= 30 ? shipNotice?.Carrier?.Text : shipNotice?.Carrier?.Text.Substring(0, 30);
-                // DateTime.Parse uses the current culture and throws on a null or unparsable date,
+                // DateTime.Parse reads the notice's month-first text and throws on a null or unparsable date,
                 // which ends the update with an exception.
-                shipmentExtension.UsrSSLabelCreateDate = DateTime.Parse(shipNotice.LabelCreateDate);
+                shipmentExtension.UsrSSLabelCreateDate = DateTime.Parse(shipNotice.LabelCreateDate, CultureInfo.InvariantCulture);
                 shipmentExtension.UsrSSService = shipNotice is null || shipNotice?.Service?.Text.Length <= 30 ? shipNotice?.Service?.Text : shipNotice?.Service?.Text.Substring(0, 30);
-                shipmentExtension.UsrSSShipDate = DateTime.Parse(shipNotice.ShipDate);
+                shipmentExtension.UsrSSShipDate = DateTime.Parse(shipNotice.ShipDate, CultureInfo.InvariantCulture);
                 shipmentExtension.UsrSSShippingCost = shipNotice.ShippingCost;
                 shipmentExtension.UsrSSTrackingNumber = shipNotice?.TrackingNumber?.Text;
 

@@ -4,6 +4,7 @@
  * time because the store is process-wide.
  */
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -39,6 +40,15 @@ namespace DorriDor.Tests
         }
 
         protected static void Publish() => new SSCustomizationPlugin().UpdateDatabase();
+
+        /// <summary>Runs the action with the given culture as the thread's current culture.</summary>
+        protected static void InCulture(string name, Action action)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(name);
+            try { action(); }
+            finally { CultureInfo.CurrentCulture = culture; }
+        }
 
         protected static T Read<T>(Func<T, bool> where) where T : class, IBqlTable, new()
             => PXSelectReadonly<T>.Select(PXGraph.CreateInstance<SSRequestLogInq>()).RowCast<T>().FirstOrDefault(where);

@@ -7,8 +7,24 @@ using Xunit;
 
 namespace DorriDor.Tests
 {
+    /// <summary>Test support: a confirmed shipment is not saved while Refuse says so, as when the host's confirmation fails.</summary>
+    public class RefusedConfirmation : PXGraphExtension<SOShipmentEntry>
+    {
+        public static Func<SOShipment, bool> Refuse;
+
+        public static bool IsActive() => true;
+
+        protected virtual void _(Events.RowPersisting<SOShipment> e)
+        {
+            if (e.Row.Status == SOShipmentStatus.Confirmed && Refuse?.Invoke(e.Row) == true)
+                throw new PXException("The shipment cannot be confirmed.");
+        }
+    }
+
     public class ShipNoticeTests : Company
     {
+        public ShipNoticeTests() => RefusedConfirmation.Refuse = null;
+
         private static string Notice(string name) => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "notices", name + ".xml"));
 
         private static void ShipNotify(string notice)
@@ -74,6 +90,42 @@ namespace DorriDor.Tests
             Assert.Empty(ShipmentsOf("000003"));
             Assert.Equal("C", Read<SOOrder>(o => o.OrderNbr == "000003").ShipComplete);
             Assert.Contains(Logs(), l => l.Level == "Error" && l.ActionName == "ShipNotify");
+        }
+
+        [Fact]
+        public void AFailureAtTheSecondWarehouseRollsBackTheFirstToo()
+        {
+            Setup(s => { s.ExportEntityType = "Order"; s.OrderType = "SO"; s.CurrencyRateType = "SPOT"; });
+            RefusedConfirmation.Refuse = s => s.SiteID == 2;
+
+            Assert.ThrowsAny<Exception>(() => ShipNotify(Notice("so-000003")));
+
+            Assert.Empty(ShipmentsOf("000003"));
+        }
+
+        [Fact]
+        public void ANoticeIsReadMonthFirstWhateverTheCulture()
+        {
+            Setup(s => { s.ExportEntityType = "Shipment"; s.ShipVia = "UPS"; s.Carrier = "UPS"; s.CurrencyRateType = "SPOT"; });
+
+            InCulture("en-GB", () => ShipNotify(Notice("sh000010")));
+
+            var shipment = Read<SOShipment>(s => s.ShipmentNbr == "SH000010").GetExtension<SSSOShipmentExt>();
+            Assert.Equal((new DateTime(2026, 12, 18, 9, 30, 0), new DateTime(2026, 12, 18, 10, 0, 0)), (shipment.UsrSSLabelCreateDate.Value, shipment.UsrSSShipDate.Value));
+        }
+
+        [Fact]
+        public void AConfirmationRetriedAfterAFailureKeepsTheNotice()
+        {
+            Setup(s => { s.ExportEntityType = "Shipment"; s.ShipVia = "UPS"; s.Carrier = "UPS"; s.CurrencyRateType = "SPOT"; });
+            int refusals = 1;
+            RefusedConfirmation.Refuse = s => refusals-- > 0;
+
+            ShipNotify(Notice("sh000010"));
+
+            SOShipment shipment = Read<SOShipment>(s => s.ShipmentNbr == "SH000010");
+            Assert.Equal(("F", "1Z999AA10123456784"), (shipment.Status, shipment.GetExtension<SSSOShipmentExt>().UsrSSTrackingNumber));
+            Assert.Contains(Logs(), l => l.Level == "Error" && l.Description == "The shipment cannot be confirmed.");
         }
 
         [Fact]
