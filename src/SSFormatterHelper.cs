@@ -41,7 +41,7 @@ namespace DorriDor
 		public static string WrapInCData(string value)
 		{
 			// The value is placed between the markers unchanged, with no escaping.
-			return $"<![CData[{value}]]>";
+			return $"<![CDATA[{value}]]>";
 		}
 
 		#endregion

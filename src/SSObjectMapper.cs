@@ -94,7 +94,7 @@ namespace DorriDor
 					else if (AcuMappedField.ViewDisplayName == "Attributes" && request.InventoryId != null && request.LineNbr != null)
 					{
 						dics = MappingValues.GetValue(new SSMappingKey(AcuMappedField.ViewDisplayName, request.LineNbr.ToString() + "-" + request.InventoryId.ToString()), null);
-						if (request.Iterator != null && request.Iterator < dics.Count())
+						if (request.Iterator != null && request.Iterator < dics?.Count())
 						{
 							List<Dictionary<string, object>> dicsSorted = new List<Dictionary<string, object>>();
 							dicsSorted.Add(dics[(int)request.Iterator]);
@@ -194,7 +194,7 @@ namespace DorriDor
 						//Mapping acumatica field to BAccount.AcctName is not possible since its mandatory in external customer
 						if ((cleanType == "ShipTo" || cleanType == "BillTo") && property.Name == "Name" && this._mappingMaint.Settings.SelectSingle().ReplaceCompanyName == true)
 						{
-							cData = dics.FirstOrDefault().GetValue("BAccountID", null);
+							cData = dics.FirstOrDefault()?.GetValue("BAccountID", null);
 							if (cData != null)
 							{
 							
@@ -210,7 +210,7 @@ namespace DorriDor
 					// calls.
 					if (AcuMappedField.FieldName == "State")
 					{
-						var countryID = first.GetValue("CountryID", null);
+						var countryID = first?.GetValue("CountryID", null);
 						if (countryID?.ToString() == "US" || countryID?.ToString() == "CA")
 						{
 							SSmappedField.Required = true;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using DorriDor.Orders;
 using System.Xml.Serialization;
 
@@ -21,13 +22,13 @@ namespace DorriDor
         public CDATA OrderNumber { get; set; }
 
         [XmlElement("OrderDate")]
-        public string OrderDate { get => _orderDate.ToString("MM/dd/yyyy HH:mm"); set => _orderDate = DateTime.Parse(value); }
+        public string OrderDate { get => _orderDate.ToString("MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture); set => _orderDate = DateTime.Parse(value); }
 
         [XmlElement("OrderStatus", typeof(CDATA))]
         public CDATA OrderStatus { get; set; }
 
         [XmlElement("LastModified")]
-        public string LastModified { get => _lastModified.ToString("MM/dd/yyyy HH:mm"); set => _lastModified = DateTime.Parse(value); }
+        public string LastModified { get => _lastModified.ToString("MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture); set => _lastModified = DateTime.Parse(value); }
 
         [XmlElement("ShippingMethod", typeof(CDATA))]
         public CDATA ShippingMethod { get; set; }

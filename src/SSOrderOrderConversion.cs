@@ -20,8 +20,8 @@ namespace DorriDor
         public readonly SSMappingMaint _mappingMaint;
         private PXGraph ssOrderConversionDataMaint;
         /// <summary>
-        /// Only this constructor sets _orderAssembler and _mappingMaint, both of which
-        /// AssembleOrderList reads; it also creates its own mapping graph.
+        /// Both constructors set _orderAssembler and _mappingMaint, both of which
+        /// AssembleOrderList reads; each also creates its own mapping graph.
         /// </summary>
         public SSOrderOrderConversion(SSOrderConversionDataMaint orderAssembler)
         {
@@ -32,6 +32,8 @@ namespace DorriDor
         public SSOrderOrderConversion(PXGraph ssOrderConversionDataMaint)
         {
             this.ssOrderConversionDataMaint = ssOrderConversionDataMaint;
+            _orderAssembler = ssOrderConversionDataMaint as SSOrderConversionDataMaint;
+            _mappingMaint = PXGraph.CreateInstance<SSMappingMaint>();
         }
         /// <summary>
         /// Builds one SSOrder per entity and then attaches customer, bill-to, ship-to and items in

@@ -93,7 +93,7 @@ namespace DorriDor
                 {
                     StockItem.Current = item;
                     attributesCache.Add(item.InventoryID.Value,
-                        SSResultsetHelper.GetRowsAsDictionary(attributes.Cache, attributes.Select()));
+                        SSResultsetHelper.GetRowsAsDictionary(attributes.Cache, attributes.Select(item.TemplateItemID)));
                 }
                 rows.Add(new SSMappingKey("Attributes", $"{line.LineNbr}-{item.InventoryID.ToString()}"),
                     attributesCache[item.InventoryID.Value]);

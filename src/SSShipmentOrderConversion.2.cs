@@ -24,6 +24,8 @@ namespace DorriDor
         public SSShipmentOrderConversion(PXGraph ssShipmentConversionDataMaint)
         {
             this.ssShipmentConversionDataMaint = ssShipmentConversionDataMaint;
+            _orderAssembler = ssShipmentConversionDataMaint as SSShipmentConversionDataMaint;
+            _mappingMaint = PXGraph.CreateInstance<SSMappingMaint>();
         }
 
         /// <summary>
@@ -60,6 +62,7 @@ namespace DorriDor
 
                 soOrderToExport.Customer = dynamicMapping.MapCustomer(soOrder.ShipmentNbr, ssMapping, fieldMapping,
                     customizationMapping);
+                if (soOrderToExport.Customer == null) continue;
                 soOrderToExport.Customer.BillTo = dynamicMapping.MapBillTo(soOrder.ShipmentNbr, ssMapping,
                     fieldMapping, customizationMapping);
                 soOrderToExport.Customer.ShipTo = dynamicMapping.MapShipTo(soOrder.ShipmentNbr, ssMapping,

@@ -19,8 +19,8 @@ namespace DorriDor
         public readonly SSMappingMaint _mappingMaint;
         private PXGraph ssShipmentConversionDataMaint;
         /// <summary>
-        /// Only this constructor sets _orderAssembler and _mappingMaint, which AssembleOrderList
-        /// depends on; it creates its own mapping graph.
+        /// Both constructors set _orderAssembler and _mappingMaint, which AssembleOrderList
+        /// depends on; each creates its own mapping graph.
         /// </summary>
         public SSShipmentOrderConversion(SSShipmentConversionDataMaint graph)
         {
@@ -30,6 +30,8 @@ namespace DorriDor
         public SSShipmentOrderConversion(PXGraph ssShipmentConversionDataMaint)
         {
             this.ssShipmentConversionDataMaint = ssShipmentConversionDataMaint;
+            _orderAssembler = ssShipmentConversionDataMaint as SSShipmentConversionDataMaint;
+            _mappingMaint = PXGraph.CreateInstance<SSMappingMaint>();
         }
         public List<SSOrder> AssembleOrderList(ISSAssembleRequest<SOShipment> request)
         {

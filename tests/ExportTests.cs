@@ -66,6 +66,28 @@ namespace DorriDor.Tests
         }
 
         [Fact]
+        public void DatesAreSentMonthFirstWhateverTheCulture()
+        {
+            OrderSetup();
+
+            XElement order = null;
+            InCulture("de-DE", () => order = Export("2026-12-01", "2026-12-10").Root.Elements("Order").Single(o => (string)o.Element("OrderID") == "SO-000001"));
+
+            Assert.Equal(("12/02/2026 00:00", "12/02/2026 09:00"), ((string)order.Element("OrderDate"), (string)order.Element("LastModified")));
+        }
+
+        [Fact]
+        public void AConversionBuiltFromAPlainGraphAssemblesTheOrder()
+        {
+            OrderSetup();
+            var conversion = new SSOrderOrderConversion((PXGraph)PXGraph.CreateInstance<SSOrderConversionDataMaint>());
+
+            var orders = conversion.AssembleOrderList(new SSOrderResponseAssembleRequest { Entities = new[] { Read<SOOrder>(o => o.OrderType == "SO" && o.OrderNbr == "000001") } });
+
+            Assert.Equal("SO-000001", orders.Single().OrderID.Text);
+        }
+
+        [Fact]
         public void OrdersAreExportedInPagesOfTheSetupsSize()
         {
             OrderSetup(s => s.ExportPageSize = 2);

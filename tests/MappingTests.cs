@@ -23,6 +23,17 @@ namespace DorriDor.Tests
         }
 
         [Fact]
+        public void OnlyTheShipNoticesNestingElementsAreContainers()
+        {
+            var graph = PXGraph.CreateInstance<SSMappingMaint>();
+            graph.MappingSetupFilter.Current = new SSMappingSetupFilter { DorriDorMappingType = "ShipNotice" };
+            graph.LoadDorriDorSchema.PressButton();
+
+            var containers = graph.DorriDorFields.Select().RowCast<SSDorriDorMappingField>().Where(f => f.IsContainer == true).Select(f => f.XPath);
+            Assert.Equal(new[] { "ShipNotice", "ShipNotice/Items", "ShipNotice/Items/Item", "ShipNotice/Recipient" }, containers.OrderBy(x => x, System.StringComparer.Ordinal));
+        }
+
+        [Fact]
         public void PublishingSeedsFiftyFiveFullyJoinedLinesPerEntity()
         {
             Publish();
