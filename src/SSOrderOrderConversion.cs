@@ -29,11 +29,9 @@ namespace DorriDor
 
             _mappingMaint = PXGraph.CreateInstance<SSMappingMaint>();
         }
-        public SSOrderOrderConversion(PXGraph ssOrderConversionDataMaint)
+        public SSOrderOrderConversion(PXGraph ssOrderConversionDataMaint) : this(ssOrderConversionDataMaint as SSOrderConversionDataMaint)
         {
             this.ssOrderConversionDataMaint = ssOrderConversionDataMaint;
-            _orderAssembler = ssOrderConversionDataMaint as SSOrderConversionDataMaint;
-            _mappingMaint = PXGraph.CreateInstance<SSMappingMaint>();
         }
         /// <summary>
         /// Builds one SSOrder per entity and then attaches customer, bill-to, ship-to and items in

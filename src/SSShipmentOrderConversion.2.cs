@@ -21,11 +21,9 @@ namespace DorriDor
             _mappingMaint = PXGraph.CreateInstance<SSMappingMaint>();
         }
 
-        public SSShipmentOrderConversion(PXGraph ssShipmentConversionDataMaint)
+        public SSShipmentOrderConversion(PXGraph ssShipmentConversionDataMaint) : this(ssShipmentConversionDataMaint as SSShipmentConversionDataMaint)
         {
             this.ssShipmentConversionDataMaint = ssShipmentConversionDataMaint;
-            _orderAssembler = ssShipmentConversionDataMaint as SSShipmentConversionDataMaint;
-            _mappingMaint = PXGraph.CreateInstance<SSMappingMaint>();
         }
 
         /// <summary>
