@@ -12,7 +12,7 @@ namespace DorriDor
         {
         }
 
-        [PXDateAndTimeAttribute]
+        [PXDateAndTime]
         [PXUIField(DisplayName = "Start Date" )]
         public virtual DateTime? StartDate { get; set; }
         #endregion
@@ -21,7 +21,7 @@ namespace DorriDor
         {
         }
 
-        [PXDateAndTimeAttribute]
+        [PXDateAndTime]
         [PXUIField(DisplayName = "End Date" )]
         public virtual DateTime? EndDate { get; set; }
         #endregion
@@ -30,7 +30,7 @@ namespace DorriDor
         {
         }
 
-        [PXIntAttribute]
+        [PXInt]
         [PXUIField(DisplayName = "Page")]
         public virtual Int32? Page { get; set; }
         #endregion
@@ -39,7 +39,7 @@ namespace DorriDor
         {
         }
 
-        [PXStringAttribute]
+        [PXString]
         [PXUIField(DisplayName = "ShipNotifyXml")]
         public virtual String ShipNotifyXml { get; set; }
         #endregion

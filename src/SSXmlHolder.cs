@@ -12,7 +12,7 @@ namespace DorriDor
         {
         }
 
-        [PXDateAndTimeAttribute]
+        [PXDateAndTime]
         [PXUIField(DisplayName = "Start Date" )]
         public virtual DateTime? StartDate { get; set; }
         #endregion
@@ -21,7 +21,7 @@ namespace DorriDor
         {
         }
 
-        [PXDateAndTimeAttribute]
+        [PXDateAndTime]
         [PXUIField(DisplayName = "End Date" )]
         public virtual DateTime? EndDate { get; set; }
         #endregion
@@ -30,7 +30,7 @@ namespace DorriDor
         {
         }
 
-        [PXStringAttribute]
+        [PXString]
         [PXUIField(DisplayName = "Xml" )]
         public virtual String Xml { get; set; }
         #endregion
