@@ -18,8 +18,8 @@ namespace DorriDor
 		/// </summary>
 		public static string GetMd5Sum(params string[] str)
 		{
-			var any = string.Join(string.Empty, str);
-			var md5Value = GetMd5Sum(any);
+			var joined = string.Join(string.Empty, str);
+			var md5Value = GetMd5Sum(joined);
 
 			return md5Value;
 		}

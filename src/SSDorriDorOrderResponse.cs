@@ -18,12 +18,12 @@ namespace DorriDor
         {
             var serializer = new XmlSerializer(typeof(SSDorriDorOrderResponse));
 
-            using (var sww = new SSUtf8StringWriter())
+            using (var stringWriter = new SSUtf8StringWriter())
             {
-                using (var writer = XmlWriter.Create(sww))
+                using (var writer = XmlWriter.Create(stringWriter))
                 {
                     serializer.Serialize(writer, this);
-                    return sww.ToString();
+                    return stringWriter.ToString();
                 }
             }
         }

@@ -130,11 +130,11 @@ namespace DorriDor
                 return item;
             // Stock item rows are keyed by the line's LineNbr, not by the document number, and
             // only the first row's InventoryID is used.
-            var InventoryId = (int)MappingValues.GetValue(new SSMappingKey("Stock Item"
+            var inventoryId = (int)MappingValues.GetValue(new SSMappingKey("Stock Item"
                 , soLine.GetValue("LineNbr"))).FirstOrDefault().GetValue("InventoryID");
-            var LineNbr = (int)soLine.GetValue("LineNbr");
+            var lineNbr = (int)soLine.GetValue("LineNbr");
             var mapItem = new SSMapObjectRequest() { EntityType = _sourceEntityType, 
-                OrderNbr = orderNbr, Target = item, InventoryId = InventoryId , LineNbr = LineNbr };
+                OrderNbr = orderNbr, Target = item, InventoryId = inventoryId , LineNbr = lineNbr };
             item = (SSItem)Mapping.Map(mapItem, MappingDtls,
                     SSMappingDtls, AcuMappingDtls);
             // Options is cleared whatever the mapping produced, and the line id is always the
@@ -192,11 +192,11 @@ namespace DorriDor
                     // The request id is one more than the last logged id, or 1 when nothing has
                     // been logged yet. The document number goes into the sales order or shipment
                     // field depending on the export entity type.
-                    var lastlog = Mapping._mappingMaint.LastLog.SelectSingle();
+                    var lastLog = Mapping._mappingMaint.LastLog.SelectSingle();
                     var log = new SSLoggerProperties () {
 						    ActionName = "Export",
 						    EntityType = setup.ExportEntityType,
-						    RequestId = lastlog == null ? 1 : lastlog.RequestId.GetValueOrDefault() + 1 ,
+						    RequestId = lastLog == null ? 1 : lastLog.RequestId.GetValueOrDefault() + 1 ,
 						    SalesOrderNbr = setup.ExportEntityType == "Order" ? orderNbr : string.Empty,
 						    ShipmentNbr = setup.ExportEntityType == "Shipment" ? orderNbr : string.Empty ,
 						    ShipNotifyData = string.Empty

@@ -94,7 +94,7 @@ namespace DorriDor
         /// Maps a one-letter order status code to its display text. Any other code, or null,
         /// returns an empty string.
         /// </summary>
-        public static string GetItemStaus(string status)
+        public static string GetItemStatus(string status)
         {
             var statusDescription = string.Empty;
             switch (status)

@@ -7,9 +7,9 @@ namespace DorriDor
         public object ParentEntityID { get; }
         public string ViewName { get; }
 
-        public SSMappingKey(string viewname, object entityID)
+        public SSMappingKey(string viewName, object entityID)
         {
-            ViewName = viewname;
+            ViewName = viewName;
             ParentEntityID = entityID;
         }
 

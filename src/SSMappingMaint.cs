@@ -98,9 +98,9 @@ namespace DorriDor
 			// existing rows and edits are kept.
 			if (DorriDorFields.Select().Count == 0)
 			{
-				foreach (SSDorriDorMappingField fields in GetDorriDorSchema())
+				foreach (SSDorriDorMappingField field in GetDorriDorSchema())
 				{
-					DorriDorFields.Insert(fields);
+					DorriDorFields.Insert(field);
 				}
 			}
 			return adapter.Get();
@@ -112,9 +112,9 @@ namespace DorriDor
 		{
 			if (AcumaticaFields.Select().Count == 0)
 			{
-				foreach (SSAcumaticaMappingField fields in GetAcumaticaSchema())
+				foreach (SSAcumaticaMappingField field in GetAcumaticaSchema())
 				{
-					AcumaticaFields.Insert(fields);
+					AcumaticaFields.Insert(field);
 				}
 			}
 			return adapter.Get();
@@ -129,9 +129,9 @@ namespace DorriDor
 			{
 				var orderSchema = GetOrderMappingSchema();
 
-				foreach (SSMapping fields in orderSchema)
+				foreach (SSMapping field in orderSchema)
 				{
-					OrdersMapping.Insert(fields);
+					OrdersMapping.Insert(field);
 				}
 			}
 			return adapter.Get();
@@ -382,7 +382,7 @@ namespace DorriDor
 		}
 		#endregion
 
-		#region Private Impelementation
+		#region Private Implementation
 		/// <summary>
 		/// Reads DorriDorMappingType from the filter's Current row, so the caller must set that
 		/// row first.
@@ -500,26 +500,26 @@ namespace DorriDor
 		/// </summary>
 		private SSAcumaticaMappingField FillFields(PXViewInfo viewInfo, Type graphType, string entityType, string field)
 		{
-			var bll = graphType.FullName;
-			var bllName = graphType.Name;
+			var blc = graphType.FullName;
+			var blcName = graphType.Name;
 			var view = viewInfo.Name;
 			var viewName = viewInfo.DisplayName;
 			var dac = viewInfo.Cache.Name;
 			var dacName = viewInfo.Cache.DisplayName;
 
-			SSAcumaticaMappingField fields = new SSAcumaticaMappingField
+			SSAcumaticaMappingField acumaticaField = new SSAcumaticaMappingField
 			{
 				EntityType = entityType,
-				BLC = bll,
-				BLCName = bllName,
+				BLC = blc,
+				BLCName = blcName,
 				ViewName = view,
 				ViewDisplayName = viewName,
 				DACName = dac,
 				DACDisplayName = dacName,
 				FieldName = field,
-				FieldCD = SSCDHelper.GetMd5Sum(bllName, view, dac, field)
+				FieldCD = SSCDHelper.GetMd5Sum(blcName, view, dac, field)
 			};
-			return fields;
+			return acumaticaField;
 		}
 
 		/// <summary>

@@ -78,35 +78,35 @@ namespace DorriDor
                     var AcuMappedField = AcuMappingDtls.FirstOrDefault(x => x.FieldCD == mappedRow?.AFieldCD);
 
 					if (mappedRow == null || AcuMappedField == null) continue;
-					List<Dictionary<string, object>> dics;
+					List<Dictionary<string, object>> rows;
 					// Stock item rows, and an order's warehouse rows, are keyed by line number, while
 					// header-level views use the order number.
 					if ((AcuMappedField.ViewDisplayName == "Stock Item" || (AcuMappedField.ViewDisplayName == "Warehouse" && request.EntityType == "Order")) && request.LineNbr != null)
 					{
-						dics = MappingValues.GetValue(new SSMappingKey(AcuMappedField.ViewDisplayName, request.LineNbr), null);
+						rows = MappingValues.GetValue(new SSMappingKey(AcuMappedField.ViewDisplayName, request.LineNbr), null);
 					}
 					else if (AcuMappedField.ViewDisplayName == "Document Details" && request.LineNbr != null)
                     {
 						// Document detail rows are stored under the order number, so they are
 						// narrowed to those whose LineNbr text equals the request's line.
-						dics = MappingValues.GetValue(new SSMappingKey(AcuMappedField.ViewDisplayName, request.OrderNbr), null)?.Where(x => x.GetValue("LineNbr", null).ToString() == request.LineNbr.ToString()).ToList();
+						rows = MappingValues.GetValue(new SSMappingKey(AcuMappedField.ViewDisplayName, request.OrderNbr), null)?.Where(x => x.GetValue("LineNbr", null).ToString() == request.LineNbr.ToString()).ToList();
                     }
 					else if (AcuMappedField.ViewDisplayName == "Attributes" && request.InventoryId != null && request.LineNbr != null)
 					{
-						dics = MappingValues.GetValue(new SSMappingKey(AcuMappedField.ViewDisplayName, request.LineNbr.ToString() + "-" + request.InventoryId.ToString()), null);
-						if (request.Iterator != null && request.Iterator < dics?.Count())
+						rows = MappingValues.GetValue(new SSMappingKey(AcuMappedField.ViewDisplayName, request.LineNbr.ToString() + "-" + request.InventoryId.ToString()), null);
+						if (request.Iterator != null && request.Iterator < rows?.Count())
 						{
-							List<Dictionary<string, object>> dicsSorted = new List<Dictionary<string, object>>();
-							dicsSorted.Add(dics[(int)request.Iterator]);
-							dics = dicsSorted;
+							List<Dictionary<string, object>> selectedRows = new List<Dictionary<string, object>>();
+							selectedRows.Add(rows[(int)request.Iterator]);
+							rows = selectedRows;
 						}
 					}
 					else
-						dics = MappingValues.GetValue(new SSMappingKey(AcuMappedField.ViewDisplayName, request.OrderNbr), null);
+						rows = MappingValues.GetValue(new SSMappingKey(AcuMappedField.ViewDisplayName, request.OrderNbr), null);
 
-					if (dics == null)	continue;
+					if (rows == null)	continue;
 
-					var first = dics.FirstOrDefault();
+					var first = rows.FirstOrDefault();
 					object cData = null;
 					// Only the first row is read; an empty or missing value takes the fallback
 					// branch below and leaves cData null.
@@ -129,7 +129,7 @@ namespace DorriDor
 
 							if (AcuMappedField.FieldName == "Status")
 							{
-								cData = SSEntityHelper.GetItemStaus(cData.ToString());
+								cData = SSEntityHelper.GetItemStatus(cData.ToString());
 							}
 
 							if (AcuMappedField.FieldName == "NoteID")
@@ -178,8 +178,8 @@ namespace DorriDor
 					
 						if (cData is DateTime)
 						{
-							DateTime value1 = (DateTime)cData;
-							cData = value1.ToString(CultureInfo.InvariantCulture);
+							DateTime dateValue = (DateTime)cData;
+							cData = dateValue.ToString(CultureInfo.InvariantCulture);
 						}
 
 						// The cast drops the fraction, so 3.7 is written as 3.
@@ -194,7 +194,7 @@ namespace DorriDor
 						//Mapping acumatica field to BAccount.AcctName is not possible since its mandatory in external customer
 						if ((cleanType == "ShipTo" || cleanType == "BillTo") && property.Name == "Name" && this._mappingMaint.Settings.SelectSingle().ReplaceCompanyName == true)
 						{
-							cData = dics.FirstOrDefault()?.GetValue("BAccountID", null);
+							cData = rows.FirstOrDefault()?.GetValue("BAccountID", null);
 							if (cData != null)
 							{
 							

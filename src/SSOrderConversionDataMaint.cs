@@ -138,9 +138,9 @@ namespace DorriDor
                 DACHelper.SetExtensionVisibleInvisible(typeof(FSxSOLine), SOLines.Cache, null, false, false);
             }
 
-            foreach (PXResult<SOLine> soLineresult in SOLines.Select())
+            foreach (PXResult<SOLine> soLineResult in SOLines.Select())
             {
-                SOLine line = soLineresult;
+                SOLine line = soLineResult;
                 SOLines.Current = line;
                 stockItemResult.Add(new SSMappingKey("Stock Item",
                     line.LineNbr), SSResultsetHelper.GetRowsAsDictionary(StockItem.Cache, StockItem.Select()));

@@ -32,7 +32,7 @@ namespace DorriDor
             string orderID,
             string currentUser,
             SSSetup credentials,
-            Serilog.Core.Logger _logger)
+            Serilog.Core.Logger logger)
         {
             string responseFromServer = null;
 
@@ -56,7 +56,7 @@ namespace DorriDor
                     {
                         var message = SSFormatterHelper.MessageFormatter(currentUser, response.StatusCode);
 
-                        _logger.Error(loggerProperties, message);
+                        logger.Error(loggerProperties, message);
                     }
 
                     var stream = response.GetResponseStream();
@@ -81,7 +81,7 @@ namespace DorriDor
             {
                 var message = SSFormatterHelper.ExceptionFormatter(exception.Message, currentUser);
 
-                _logger.Error(loggerProperties, message);
+                logger.Error(loggerProperties, message);
 
                 return null;
             }

@@ -43,7 +43,7 @@ namespace DorriDor
             var orders = new List<SSOrder>();
             // The three mapping lists, keyed by "Order", are read once per call and shared by
             // every order in the loop.
-            var lAcumappfields = _mappingMaint.AcuMappingDtls.Select("Order").FirstTableItems.ToList();
+            var acuMappingFields = _mappingMaint.AcuMappingDtls.Select("Order").FirstTableItems.ToList();
             var ssMappingFields = _mappingMaint.SSMappingDtls.Select("Order").FirstTableItems.ToList();
             var mappings = _mappingMaint.MappingDtls.Select("Order").FirstTableItems.ToList();
             foreach (var entity in request.Entities)
@@ -54,15 +54,15 @@ namespace DorriDor
 
                 // Orders pass zero and no amount source as the two trailing freight arguments; the
                 // shipment conversion fills these from the shipment.
-                SSOrder order = mapper.MapOrder(entity.OrderNbr, entity.CuryPremiumFreightAmt, mappings, ssMappingFields, lAcumappfields, 0m, "");
+                SSOrder order = mapper.MapOrder(entity.OrderNbr, entity.CuryPremiumFreightAmt, mappings, ssMappingFields, acuMappingFields, 0m, "");
                 if (order != null)
                 {
-                    order.Customer = mapper.MapCustomer(entity.OrderNbr, mappings, ssMappingFields, lAcumappfields);
+                    order.Customer = mapper.MapCustomer(entity.OrderNbr, mappings, ssMappingFields, acuMappingFields);
                     // A customer that failed its mapping leaves the order out, as below, before its addresses are set.
                     if (order.Customer == null) continue;
-                    order.Customer.BillTo = mapper.MapBillTo(entity.OrderNbr, mappings, ssMappingFields, lAcumappfields);
-                    order.Customer.ShipTo = mapper.MapShipTo(entity.OrderNbr, mappings, ssMappingFields, lAcumappfields);
-                    order.Items = mapper.MapItems(entity.OrderNbr, mappings, ssMappingFields, lAcumappfields);
+                    order.Customer.BillTo = mapper.MapBillTo(entity.OrderNbr, mappings, ssMappingFields, acuMappingFields);
+                    order.Customer.ShipTo = mapper.MapShipTo(entity.OrderNbr, mappings, ssMappingFields, acuMappingFields);
+                    order.Items = mapper.MapItems(entity.OrderNbr, mappings, ssMappingFields, acuMappingFields);
                     // An order is kept only when the customer, both addresses and the items all
                     // came back non-null; otherwise it is dropped and the loop moves on.
                     if (order.Customer == null || order.Customer.BillTo == null || order.Customer.ShipTo == null ||

@@ -101,10 +101,10 @@ namespace DorriDor
             }
             else
             {
-                SSSetup sssetupresult = PXSelectReadonly<SSSetup>.Select(this);
-                if (sssetupresult != null)
+                SSSetup ssSetup = PXSelectReadonly<SSSetup>.Select(this);
+                if (ssSetup != null)
                 {
-                    if (!String.IsNullOrEmpty(sssetupresult.CurrencyRateType))
+                    if (!String.IsNullOrEmpty(ssSetup.CurrencyRateType))
                     {
                         ISSOrderResponse response = AssembleOrderResponses(_ssOrderConversionDataMaint, _ssShipmentConversionDataMaint);
 

@@ -43,15 +43,15 @@ namespace DorriDor
         {
             if (!string.IsNullOrEmpty(ActionName))
             {
-                PXAction h = Actions[ActionName];
-                if (h != null)
+                PXAction menuAction = Actions[ActionName];
+                if (menuAction != null)
                 {
                     Save.Press();
 
-                    List<object> res = new List<object>();
-                    foreach (object r in h.Press(adapter)) res.Add(r);
+                    List<object> results = new List<object>();
+                    foreach (object record in menuAction.Press(adapter)) results.Add(record);
 
-                    return res;
+                    return results;
                 }
             }
 
@@ -77,9 +77,9 @@ namespace DorriDor
                         PXLongOperation.StartOperation(this,
                             () =>
                             {   
-                                foreach (var logs in graph.Logs.Select().RowCast<SSLog>().Where(x => x.LastModifiedDateTime <= graph.LogFilter.Current.FromDate))
+                                foreach (var logRow in graph.Logs.Select().RowCast<SSLog>().Where(x => x.LastModifiedDateTime <= graph.LogFilter.Current.FromDate))
                                 {
-                                    graph.Logs.Current = logs;
+                                    graph.Logs.Current = logRow;
                                     graph.Logs.Delete(graph.Logs.Current);
                                     isRecordAvail = true;
                                 }

@@ -74,9 +74,9 @@ namespace DorriDor
           string soOrders = string.Empty;
           // OrderList holds the SOOrderShipment links of the current shipment; each link's sales
           // order is read to get its CustomerOrderNbr.
-          foreach (PXResult<SOOrderShipment> items in Base.GetExtension<PX.Objects.SO.GraphExtensions.SOShipmentEntryExt.SOOrderExtension>().OrderList.Select())
+          foreach (PXResult<SOOrderShipment> result in Base.GetExtension<PX.Objects.SO.GraphExtensions.SOShipmentEntryExt.SOOrderExtension>().OrderList.Select())
           {
-            var orderShipment = (SOOrderShipment)items;
+            var orderShipment = (SOOrderShipment)result;
             SOOrder orderInfo = SSSOOrders.SelectSingle(orderShipment.OrderType, orderShipment.OrderNbr);
 
             // A missing order or an empty customer order number still adds a comma, leaving an
@@ -224,9 +224,9 @@ namespace DorriDor
     {
       Dictionary<string, decimal?> dict = new Dictionary<string, decimal?>();
 
-      foreach (PXResult<SOOrderShipment> items in Base.GetExtension<PX.Objects.SO.GraphExtensions.SOShipmentEntryExt.SOOrderExtension>().OrderList.Select())
+      foreach (PXResult<SOOrderShipment> result in Base.GetExtension<PX.Objects.SO.GraphExtensions.SOShipmentEntryExt.SOOrderExtension>().OrderList.Select())
       {
-        var orderShipment = (SOOrderShipment)items;
+        var orderShipment = (SOOrderShipment)result;
 
         SOOrder orderInfo = PXSelectReadonly<SOOrder, Where<SOOrder.orderNbr, Equal<Required<SOOrder.orderNbr>>,
           And<SOOrder.orderType, Equal<Required<SOOrder.orderType>>>>>.Config.Select(Base, orderShipment.OrderNbr, orderShipment.OrderType);
@@ -254,19 +254,19 @@ namespace DorriDor
           // A partial shipment gets a share proportional to quantity: freight of 50 on an order of
           // 10 with 4 shipped adds 50 / 10 × 4 = 20. Amounts that are not positive count as zero.
           decimal? freightPerQtyAmt = orderInfo.CuryFreightAmt > 0 ? orderInfo.CuryFreightAmt / orderInfo.OrderQty : 0;
-          decimal? freightPPerQtyAmt = orderInfo.CuryPremiumFreightAmt > 0 ? orderInfo.CuryPremiumFreightAmt / orderInfo.OrderQty : 0;
+          decimal? premiumFreightPerQtyAmt = orderInfo.CuryPremiumFreightAmt > 0 ? orderInfo.CuryPremiumFreightAmt / orderInfo.OrderQty : 0;
           decimal? taxPerQtyAmt = orderInfo.CuryTaxTotal > 0 ? orderInfo.CuryTaxTotal / orderInfo.OrderQty : 0;
 
           if (dict.ContainsKey("FreightAmt") && dict.ContainsKey("TaxAmt"))
           {
             dict["FreightPrice"] = dict["FreightPrice"] + (freightPerQtyAmt * orderShipment.ShipmentQty);
-            dict["FreightAmt"] = dict["FreightAmt"] + (freightPPerQtyAmt * orderShipment.ShipmentQty);
+            dict["FreightAmt"] = dict["FreightAmt"] + (premiumFreightPerQtyAmt * orderShipment.ShipmentQty);
             dict["TaxAmt"] = dict["TaxAmt"] + (taxPerQtyAmt * orderShipment.ShipmentQty);
           }
           else
           {
             dict.Add("FreightPrice", freightPerQtyAmt * orderShipment.ShipmentQty);
-            dict.Add("FreightAmt", freightPPerQtyAmt * orderShipment.ShipmentQty);
+            dict.Add("FreightAmt", premiumFreightPerQtyAmt * orderShipment.ShipmentQty);
             dict.Add("TaxAmt", taxPerQtyAmt * orderShipment.ShipmentQty);
           }
         }

@@ -146,7 +146,7 @@ namespace DorriDor
         public String DefaultShippingTerms { get; set; }
         #endregion
         #region Exportpage Size
-        public abstract class exportpageSize : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlInt, Int32>.Field<exportpageSize>
+        public abstract class exportPageSize : PX.Data.BQL.BqlType<PX.Data.BQL.IBqlInt, Int32>.Field<exportPageSize>
         {
         }
 

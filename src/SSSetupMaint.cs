@@ -203,7 +203,7 @@ namespace DorriDor
             throw new PXSetPropertyException<SSSetup.currencyRateType>("Error: Currency rate type Cannot be empty.");
          // A page size of 1000 is accepted; 1001 fails.
          if (row.ExportPageSize > 1000)
-            throw new PXSetPropertyException<SSSetup.exportpageSize>("The export page size cannot exceed 1000.");
+            throw new PXSetPropertyException<SSSetup.exportPageSize>("The export page size cannot exceed 1000.");
          // Weight conversion needs a target unit; without conversion, WeightUnit may stay empty.
          if (row.ConvertWeight == true && string.IsNullOrEmpty(row.WeightUnit))
             throw new PXSetPropertyException<SSSetup.weightUnit>("Weight Unit is required when Convert Weight Using UOM Conversion is selected.");

@@ -135,7 +135,7 @@ namespace DorriDor
             Serilog.Core.Logger logger = selfGraph._logger;
             // Set only on the Shipment path, after UpdateShipment succeeds; the catch block uses
             // it to decide between retrying confirmation and rethrowing.
-            bool IsShipmentCreated = false;
+            bool isShipmentCreated = false;
             try
             {
                 if (settings.ExportEntityType == "Order")
@@ -143,12 +143,12 @@ namespace DorriDor
                     // The notice's order id is read as "type-number". Example: "SO-000123" gives
                     // type "SO" and number "000123", and "A-B-C" gives number "B". Without a
                     // hyphen, the whole text is the number and the type stays empty.
-                    var section = shipNotice.OrderId.Text;
-                    var unit = string.Empty;
+                    var orderNbr = shipNotice.OrderId.Text;
+                    var orderType = string.Empty;
                     if (shipNotice.OrderId.Text.Contains("-"))
                     {
-                        unit = shipNotice.OrderId.Text.Split('-')[0];
-                        section = shipNotice.OrderId.Text.Split('-')[1];
+                        orderType = shipNotice.OrderId.Text.Split('-')[0];
+                        orderNbr = shipNotice.OrderId.Text.Split('-')[1];
                     }
                     // Matches only orders whose behavior is sales order, besides the type and
                     // number taken from the notice.
@@ -156,7 +156,7 @@ namespace DorriDor
                         Where<SOOrder.orderNbr, Equal<Required<SOOrder.orderNbr>>,
                         And<SOOrder.behavior, Equal<SOOrderTypeConstants.salesOrder>,
                         And<SOOrder.orderType, Equal<Required<SOOrder.orderType>>>>>>
-                        .Select(graph, section, unit);
+                        .Select(graph, orderNbr, orderType);
                     if (order != null)
                     {
                         graph.Document.Current = order;
@@ -195,7 +195,7 @@ namespace DorriDor
                             // open quantity. Lines with a null site or an open quantity of zero or
                             // less are skipped. Example: lines at sites 1, 1 and 2, all open, give
                             // [1, 2].
-                            var SiteIDs = new List<int?>();
+                            var siteIDs = new List<int?>();
                             foreach (SOLine line in PXSelectReadonly<SOLine,
                                 Where<SOLine.orderNbr, Equal<Required<
                                 SOLine.orderNbr>>,
@@ -203,13 +203,13 @@ namespace DorriDor
                                 SOLine.orderType>>>>>
                                 .Select(graph, order.OrderNbr, order.OrderType))
                             {
-                                if (line.SiteID != null && !SiteIDs.Contains(line.SiteID) && line.OpenQty > 0)
+                                if (line.SiteID != null && !siteIDs.Contains(line.SiteID) && line.OpenQty > 0)
                                 {
-                                    SiteIDs.Add(line.SiteID);
+                                    siteIDs.Add(line.SiteID);
                                 }
                             }
 
-                            foreach (var siteId in SiteIDs)
+                            foreach (var siteId in siteIDs)
                             {
                                 string status = string.Empty;
                                 // Clearing before each site keeps the previous shipment out of the
@@ -245,14 +245,14 @@ namespace DorriDor
                                 // Rereads the shipment so the logged status comes from the saved
                                 // record; if it is not found, the status from ConfirmShipment is
                                 // kept.
-                                SOShipment theshipment = PXSelectReadonly<SOShipment,
+                                SOShipment confirmedShipment = PXSelectReadonly<SOShipment,
                                     Where<SOShipment.shipmentNbr,
                                     Equal<Required<SOShipment.shipmentNbr>>>>.Select(
                                     shipmentGraph, list.FirstOrDefault().ShipmentNbr);
 
-                                if (theshipment != null)
+                                if (confirmedShipment != null)
                                 {
-                                    status = theshipment.Status;
+                                    status = confirmedShipment.Status;
                                 }
                                 // Only status "F" is logged as success; any other status is logged
                                 // as an error without throwing, and the loop goes on to the next
@@ -297,12 +297,12 @@ namespace DorriDor
                                 // The shipment is updated, then prepared and confirmed in the same
                                 // graph, inside one transaction.
                                 UpdateShipment(shipmentGraph, shipNotice, settings);
-                                IsShipmentCreated = true;
+                                isShipmentCreated = true;
 
-                                var extention = shipmentGraph.GetExtension<ConfirmShipmentExtension>();
-                                extention.PrepareShipmentForConfirmation(shipmentGraph.Document.Current);
+                                var extension = shipmentGraph.GetExtension<ConfirmShipmentExtension>();
+                                extension.PrepareShipmentForConfirmation(shipmentGraph.Document.Current);
                                 PXGraph origGraph = shipmentGraph.GetOrigDocumentGraph(shipmentGraph.Document.Current.OrigDocumentType);
-                                extention.ConfirmShipment(new ConfirmShipmentArgs(shipmentGraph.Document.Current, origGraph, true));
+                                extension.ConfirmShipment(new ConfirmShipmentArgs(shipmentGraph.Document.Current, origGraph, true));
                                 ts.Complete();
                                 logger.Information(loggerProps, "Shipment Updated and confirmed successfully.");
                             }
@@ -316,7 +316,7 @@ namespace DorriDor
                 // once more on a cleared graph outside the transaction, and a failure there is
                 // thrown. Otherwise the original exception is thrown again.
                 logger.Error(loggerProps, ex.Message);
-                if (IsShipmentCreated)
+                if (isShipmentCreated)
                 {
                     try
                     {
@@ -327,10 +327,10 @@ namespace DorriDor
                         if (shipmentGraph.Document.Current != null)
                         {
                             UpdateShipment(shipmentGraph, shipNotice, settings);
-                            var extention = shipmentGraph.GetExtension<ConfirmShipmentExtension>();
-                            extention.PrepareShipmentForConfirmation(shipmentGraph.Document.Current);
+                            var extension = shipmentGraph.GetExtension<ConfirmShipmentExtension>();
+                            extension.PrepareShipmentForConfirmation(shipmentGraph.Document.Current);
                             PXGraph origGraph = shipmentGraph.GetOrigDocumentGraph(shipmentGraph.Document.Current.OrigDocumentType);
-                            extention.ConfirmShipment(new ConfirmShipmentArgs(shipmentGraph.Document.Current, origGraph, true));
+                            extension.ConfirmShipment(new ConfirmShipmentArgs(shipmentGraph.Document.Current, origGraph, true));
                             logger.Information(loggerProps, "Shipment Updated and confirmed successfully.");
                         }
                     }
@@ -383,22 +383,22 @@ namespace DorriDor
                 // The first shipment line points to the originating order; the order currency is
                 // compared only when that order is found.
                 var soLine = (SOShipLine)shipmentGraph.Transactions.Select()?.FirstOrDefault();
-                var sOOrder = PXSelect<SOOrder, Where<SOOrder.orderType, Equal<Required<SOOrder.orderType>>, And<SOOrder.orderNbr, Equal<Required<SOOrder.orderNbr>>>>>
+                var soOrder = PXSelect<SOOrder, Where<SOOrder.orderType, Equal<Required<SOOrder.orderType>>, And<SOOrder.orderNbr, Equal<Required<SOOrder.orderNbr>>>>>
                     .Select(shipmentGraph, soLine?.OrigOrderType, soLine?.OrigOrderNbr)?.TopFirst;
 
                 // When the order currency differs from the shipment's, the shipment is switched to
                 // the order currency and a new rate is set from the rate table.
-                if (sOOrder != null && sOOrder.CuryID != shipmentGraph.Document.Current.CuryID)
+                if (soOrder != null && soOrder.CuryID != shipmentGraph.Document.Current.CuryID)
                 {
-                    string curyid = shipmentGraph.Document.Current.CuryID;
+                    string shipmentCuryID = shipmentGraph.Document.Current.CuryID;
 
                     CurrencyInfo info = CurrencyInfoAttribute.SetDefaults<SOShipment.curyInfoID>(shipmentGraph.CurrentDocument.Cache, shipmentGraph.CurrentDocument.Current);
                     if (info != null)
-                        shipmentGraph.CurrentDocument.Cache.SetValue<SOShipment.curyID>(shipmentGraph.CurrentDocument.Current, sOOrder.CuryID);
+                        shipmentGraph.CurrentDocument.Cache.SetValue<SOShipment.curyID>(shipmentGraph.CurrentDocument.Current, soOrder.CuryID);
 
                     if (shipmentGraph.currencyinfo.Current == null)
                         info = shipmentGraph.currencyinfo.Select();
-                    info.CuryID = sOOrder.CuryID;
+                    info.CuryID = soOrder.CuryID;
                     // The effective date is the current currency info's date, or the ship date
                     // when that is missing.
                     info.CuryEffDate = shipmentGraph.currencyinfo.Current?.CuryEffDate ?? shipmentGraph.Document.Current.ShipDate;
@@ -410,7 +410,7 @@ namespace DorriDor
                             And<CurrencyRate.fromCuryID, Equal<Required<CurrencyInfo.curyID>>,
                             And<CurrencyRate.curyRateType, Equal<Required<CurrencyInfo.curyRateTypeID>>,
                             And<CurrencyRate.curyEffDate, LessEqual<Required<CurrencyInfo.curyEffDate>>>>>>, OrderBy<Desc<CurrencyRate.curyEffDate>>>
-                        .SelectWindowed(shipmentGraph, 0, 1, curyid, sOOrder.CuryID, settings?.CurrencyRateType, info.CuryEffDate);
+                        .SelectWindowed(shipmentGraph, 0, 1, shipmentCuryID, soOrder.CuryID, settings?.CurrencyRateType, info.CuryEffDate);
                     // A missing rate becomes 0 through GetValueOrDefault; found rates are rounded
                     // to 8 places, so 1.234567891 becomes 1.23456789.
                     info.CuryRate = Math.Round((currencyRate?.CuryRate).GetValueOrDefault(), 8);
@@ -419,9 +419,9 @@ namespace DorriDor
 
                     // The changed info is written back as a cache copy through Update, so the
                     // cache records it, and the copy becomes Current.
-                    var info1 = (CurrencyInfo)shipmentGraph.currencyinfo.Cache.CreateCopy(info);
-                    shipmentGraph.currencyinfo.Cache.Update(info1);
-                    shipmentGraph.currencyinfo.Current = info1;
+                    var infoCopy = (CurrencyInfo)shipmentGraph.currencyinfo.Cache.CreateCopy(info);
+                    shipmentGraph.currencyinfo.Cache.Update(infoCopy);
+                    shipmentGraph.currencyinfo.Current = infoCopy;
 
                 }
 
@@ -437,21 +437,21 @@ namespace DorriDor
                 {
                     foreach (PXResult<SOShipLine> line in shipmentGraph.Transactions.Select())
                     {
-                        var SOLine = (SOShipLine)line;
+                        var shipLine = (SOShipLine)line;
 
                         InventoryItem inventoryItem = PXSelect<InventoryItem,
                             Where<InventoryItem.inventoryID, Equal<Required<InventoryItem.inventoryID>>>>
-                            .Select(shipmentGraph, SOLine.InventoryID);
+                            .Select(shipmentGraph, shipLine.InventoryID);
                         if (inventoryItem != null)
                         {
                             if (shipNotice.Items.Any(x => x.SKU.Text.Trim() == inventoryItem.InventoryCD.Trim()))
                             {
-                                SOLine.ShippedQty = (decimal)shipNotice.Items.Where(x => x.SKU.Text.Trim() == inventoryItem.InventoryCD.Trim()).FirstOrDefault().Quantity;
-                                shipmentGraph.Transactions.Update(SOLine);
+                                shipLine.ShippedQty = (decimal)shipNotice.Items.Where(x => x.SKU.Text.Trim() == inventoryItem.InventoryCD.Trim()).FirstOrDefault().Quantity;
+                                shipmentGraph.Transactions.Update(shipLine);
                             }
                             else
                             {
-                                shipmentGraph.Transactions.Delete(SOLine);
+                                shipmentGraph.Transactions.Delete(shipLine);
                             }
                         }
                     }
@@ -500,7 +500,7 @@ namespace DorriDor
                         foreach (var item in shipNotice.Items)
                         {
                             // Quantity of this item still to be placed in the package.
-                            decimal? ItemQty = new decimal?((decimal)item.Quantity);
+                            decimal? itemQty = new decimal?((decimal)item.Quantity);
                             InventoryItem inventoryItem = PXSelect<InventoryItem,
                                 Where<InventoryItem.inventoryCD, Equal<Required<InventoryItem.inventoryCD>>>>
                                 .Select(shipmentGraph, item.SKU.Text.Trim());
@@ -520,21 +520,21 @@ namespace DorriDor
                                 // 5 to place over splits of 3 and 4 packs 3, then 2, then stops.
                                 foreach (SOShipLineSplit soShipLine in records)
                                 {
-                                    if (ItemQty == 0)
+                                    if (itemQty == 0)
                                         break;
 
                                     var detailSplit = (PX.Objects.SO.SOShipLineSplitPackage)packageDetailEntry.PackageDetailSplit.Cache.Insert();
                                     detailSplit.ShipmentSplitLineNbr = soShipLine.SplitLineNbr;
 
-                                    if (ItemQty <= soShipLine.Qty)
+                                    if (itemQty <= soShipLine.Qty)
                                     {
-                                        detailSplit.PackedQty = ItemQty;
+                                        detailSplit.PackedQty = itemQty;
                                         packageDetailEntry.PackageDetailSplit.Cache.Update(detailSplit);
                                         break;
                                     }
 
                                     detailSplit.PackedQty = soShipLine.Qty;
-                                    ItemQty -= soShipLine.Qty;
+                                    itemQty -= soShipLine.Qty;
                                     packageDetailEntry.PackageDetailSplit.Cache.Update(detailSplit);
                                 }
                             }
@@ -555,10 +555,10 @@ namespace DorriDor
         {
             SOShipmentEntry graph = CreateInstance<SOShipmentEntry>();
             graph.Document.Current = graph.Document.Search<SOShipment.shipmentNbr>(ShipmentNbr);
-            var extention = graph.GetExtension<ConfirmShipmentExtension>();
-            extention.PrepareShipmentForConfirmation(graph.Document.Current);
+            var extension = graph.GetExtension<ConfirmShipmentExtension>();
+            extension.PrepareShipmentForConfirmation(graph.Document.Current);
             PXGraph origGraph = graph.GetOrigDocumentGraph(graph.Document.Current.OrigDocumentType);
-            extention.ConfirmShipment(new ConfirmShipmentArgs(graph.Document.Current, origGraph, true));
+            extension.ConfirmShipment(new ConfirmShipmentArgs(graph.Document.Current, origGraph, true));
 
             status = graph.Document.Current.Status;
         }
@@ -575,11 +575,11 @@ namespace DorriDor
             var packageDetails = shipmentGraph.Packages.SelectSingle();
             if (packageDetails == null)
             {
-                IList<SOPackageEngine.PackSet> list2 = CalculatePackages(shipmentGraph, settings.DefaultBox, shipmentGraph.Document.Current, out SOPackageEngine.PackSet manualPackSet);
+                IList<SOPackageEngine.PackSet> packSets = CalculatePackages(shipmentGraph, settings.DefaultBox, shipmentGraph.Document.Current, out SOPackageEngine.PackSet manualPackSet);
 
-                if (list2.Any(x => x.Packages.Count > 0))
+                if (packSets.Any(x => x.Packages.Count > 0))
                 {
-                    foreach (SOPackageEngine.PackSet item in list2)
+                    foreach (SOPackageEngine.PackSet item in packSets)
                     {
                         foreach (SOPackageInfoEx package in item.Packages)
                         {
@@ -632,17 +632,17 @@ namespace DorriDor
             {
                 foreach (var item in shipmentGraph.Packages.Select())
                 {
-                    SOPackageDetailEx packageDetialss = (SOPackageDetailEx)item;
+                    SOPackageDetailEx packageDetail = (SOPackageDetailEx)item;
                     // SetValue by field name sets both content fields to "Other" without raising
                     // field events.
-                    shipmentGraph.Packages.Cache.SetValue(packageDetialss, "ContentType", "Other");
-                    shipmentGraph.Packages.Cache.SetValue(packageDetialss, "ContentTypeDesc", "Other");
+                    shipmentGraph.Packages.Cache.SetValue(packageDetail, "ContentType", "Other");
+                    shipmentGraph.Packages.Cache.SetValue(packageDetail, "ContentTypeDesc", "Other");
 
-                    packageDetialss.TrackNumber = shipNotice?.TrackingNumber?.Text;
-                    packageDetialss.CustomRefNbr1 = shipNotice?.Carrier?.Text.Length <= 30 ? shipNotice?.Carrier?.Text : shipNotice?.Carrier?.Text.Substring(0, 30);
-                    packageDetialss.CustomRefNbr2 = shipNotice?.Service?.Text.Length <= 30 ? shipNotice?.Service?.Text : shipNotice?.Service?.Text.Substring(0, 30);
-                    packageDetialss.Confirmed = true;
-                    shipmentGraph.Packages.Update(packageDetialss);
+                    packageDetail.TrackNumber = shipNotice?.TrackingNumber?.Text;
+                    packageDetail.CustomRefNbr1 = shipNotice?.Carrier?.Text.Length <= 30 ? shipNotice?.Carrier?.Text : shipNotice?.Carrier?.Text.Substring(0, 30);
+                    packageDetail.CustomRefNbr2 = shipNotice?.Service?.Text.Length <= 30 ? shipNotice?.Service?.Text : shipNotice?.Service?.Text.Substring(0, 30);
+                    packageDetail.Confirmed = true;
+                    shipmentGraph.Packages.Update(packageDetail);
                     // Saves after each package update, not once at the end.
                     shipmentGraph.Actions.PressSave();
                 }
@@ -706,8 +706,8 @@ namespace DorriDor
             // All grouped stats go to the order info, and the engine returns the pack sets.
             orderInfo.Stats.AddRange(dictionary.Values);
             SOPackageEngine packageEngine = CreatePackageEngine(graph);
-            IList<SOPackageEngine.PackSet> ofProducedPackages = packageEngine.Pack(orderInfo);
-            return ofProducedPackages;
+            IList<SOPackageEngine.PackSet> producedPackages = packageEngine.Pack(orderInfo);
+            return producedPackages;
         }
 
         /// <summary>

@@ -80,9 +80,9 @@ namespace DorriDor
       public Dictionary<SSMappingKey, List<Dictionary<string, object>>> GetEntity(string entityType,
          string entityNbr)
       {
-         SOShipment _entity = Shipment.SelectSingle(entityType, entityNbr);
+         SOShipment entity = Shipment.SelectSingle(entityType, entityNbr);
          Dictionary<SSMappingKey, List<Dictionary<string, object>>> entityResults =
-            this.GetShipment(_entity);
+            this.GetShipment(entity);
          return entityResults;
       }
       public Dictionary<SSMappingKey, List<Dictionary<string, object>>> GetEntity(SOShipment entity)

@@ -207,14 +207,14 @@ namespace DorriDor
             XmlReader reader = XmlReader.Create(new StringReader(xml));
             // Load reads the whole document; malformed XML throws XmlException here, before any
             // schema rule is checked.
-            XDocument order = XDocument.Load(reader);
+            XDocument document = XDocument.Load(reader);
 
             // Each broken rule is reported to ValidationEventHandler. Example: an Order whose
             // ShipTo Country is the three-letter "USA" breaks the StringExactly2 length and
             // throws. The same happens for an Order with no OrderNumber or an item whose Quantity
             // is not an integer. Validation would go on past an event by itself; the exception
             // thrown in the handler is what ends it.
-            order.Validate(schemaSet, ValidationEventHandler);
+            document.Validate(schemaSet, ValidationEventHandler);
         }
 
         /// <summary>
