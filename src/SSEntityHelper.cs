@@ -49,12 +49,10 @@ namespace DorriDor
 
             // Fetch orders with a date greater or equal to start date and 
             // and date less than or equal to end date.
-            endDate = endDate.AddDays((double) (graph.Settings.SelectSingle()?.FutureExportDays ?? 0));
+            endDate = endDate.AddDays(graph.Settings.SelectSingle()?.FutureExportDays ?? 0);
             // Example: an end date of the 10th with FutureExportDays 2 becomes the 12th, and the
             // view receives the 13th as its upper bound.
-            var orders = graph.Orders.Select(startDate, endDate.AddDays(1), orderTypes).RowCastList<SOOrder>();
-
-            return orders;
+            return graph.Orders.Select(startDate, endDate.AddDays(1), orderTypes).RowCastList<SOOrder>();
         }
 
         /// <summary>
@@ -81,13 +79,11 @@ namespace DorriDor
 
             var startRow = Convert.ToInt32((page - 1) * graph.Settings.SelectSingle().ExportPageSize);
 
-            endDate = endDate.AddDays((double) (graph.Settings.SelectSingle()?.FutureExportDays ?? 0));
+            endDate = endDate.AddDays(graph.Settings.SelectSingle()?.FutureExportDays ?? 0);
             // Only the SOShipment part of each joined row is kept. Only rows whose Operation is
             // "T" or an issue pass, and this filter runs in memory after the query.
-            var shipments = graph.Shipments.Select(startDate, endDate.AddDays(1), shipVias)
+            return graph.Shipments.Select(startDate, endDate.AddDays(1), shipVias)
                 .FirstTableItems.ToList().Where(x => x.Operation == "T" || x.Operation == SOOperation.Issue).RowCastList<SOShipment>();
-
-            return shipments;
         }
 
         /// <summary>

@@ -127,9 +127,7 @@ namespace DorriDor
 			// do not count and defaults would be inserted again.
 			if (OrdersMapping.Select().Count == 0)
 			{
-				var orderSchema = GetOrderMappingSchema();
-
-				foreach (SSMapping field in orderSchema)
+				foreach (SSMapping field in GetOrderMappingSchema())
 				{
 					OrdersMapping.Insert(field);
 				}
@@ -263,7 +261,7 @@ namespace DorriDor
 
 		protected virtual void _(Events.FieldDefaulting<SSAcumaticaMappingField, SSAcumaticaMappingField.fieldCD> e)
 		{
-			var row = e.Row as SSAcumaticaMappingField;
+			var row = e.Row;
 			// Uses the same inputs and order as FillFields (BLC name, view, DAC, field), so
 			// defaulted codes match the generated ones.
 			e.NewValue = SSCDHelper.GetMd5Sum(row.BLCName, row.ViewName, row.DACName, row.FieldName);
@@ -279,7 +277,7 @@ namespace DorriDor
 
 		protected virtual void _(Events.FieldDefaulting<SSDorriDorMappingField, SSDorriDorMappingField.fieldCD> e)
 		{
-			var row = e.Row as SSDorriDorMappingField;
+			var row = e.Row;
 			// The code is a hash of XPath plus Field, so the same pair always yields the same
 			// FieldCD.
 			e.NewValue = SSCDHelper.GetMd5Sum(row.XPath, row.Field);
@@ -299,7 +297,7 @@ namespace DorriDor
 		/// </summary>
 		protected virtual void _(Events.RowSelected<SSDorriDorMappingField> e)
 		{
-			var row = e.Row as SSDorriDorMappingField;
+			var row = e.Row;
 			var cache = e.Cache;
 
 			if(row != null)
@@ -471,7 +469,7 @@ namespace DorriDor
 							{
 								// Skips any screen field whose name is already in the list, so
 								// each name is added at most once from the screen metadata.
-								if (!fields.Select(x => (SSAcumaticaMappingField)x).All(x => x.FieldName != field.FieldName)) continue;
+								if (!fields.All(x => x.FieldName != field.FieldName)) continue;
 
 								fields.Add(FillFields(viewInfo, graphType, exportEntity, field.FieldName));
 							}

@@ -112,7 +112,7 @@ namespace DorriDor
                         {
                             string xml = response.ToXml();
 
-                            bool isExportOrders = Settings.SelectSingle()?.ExportEntityType == "Order" ? true : false;
+                            bool isExportOrders = Settings.SelectSingle()?.ExportEntityType == "Order";
 
                             yield return new SSXmlHolder
                             {

@@ -446,7 +446,7 @@ namespace DorriDor
                         {
                             if (shipNotice.Items.Any(x => x.SKU.Text.Trim() == inventoryItem.InventoryCD.Trim()))
                             {
-                                shipLine.ShippedQty = (decimal)shipNotice.Items.Where(x => x.SKU.Text.Trim() == inventoryItem.InventoryCD.Trim()).FirstOrDefault().Quantity;
+                                shipLine.ShippedQty = shipNotice.Items.Where(x => x.SKU.Text.Trim() == inventoryItem.InventoryCD.Trim()).FirstOrDefault().Quantity;
                                 shipmentGraph.Transactions.Update(shipLine);
                             }
                             else
@@ -500,7 +500,7 @@ namespace DorriDor
                         foreach (var item in shipNotice.Items)
                         {
                             // Quantity of this item still to be placed in the package.
-                            decimal? itemQty = new decimal?((decimal)item.Quantity);
+                            decimal? itemQty = item.Quantity;
                             InventoryItem inventoryItem = PXSelect<InventoryItem,
                                 Where<InventoryItem.inventoryCD, Equal<Required<InventoryItem.inventoryCD>>>>
                                 .Select(shipmentGraph, item.SKU.Text.Trim());
@@ -663,7 +663,7 @@ namespace DorriDor
             manualPackSet = new SOPackageEngine.PackSet(shipment.SiteID.Value);
             // Selects the lines bound to the given shipment instead of relying on the graph's
             // current document.
-            foreach (SOShipLine item in (List<object>)graph.Transactions.View.SelectMultiBound(new object[1] { shipment }))
+            foreach (SOShipLine item in graph.Transactions.View.SelectMultiBound(new object[1] { shipment }))
             {
                 InventoryItem inventoryItem = (InventoryItem)PXSelectorAttribute.Select(graph.Transactions.Cache, item, graph.Transactions.Cache.GetField(typeof(SOShipLine.inventoryID)));
                 // Every item is given package option "W" here, so all lines share that part of the
@@ -706,8 +706,7 @@ namespace DorriDor
             // All grouped stats go to the order info, and the engine returns the pack sets.
             orderInfo.Stats.AddRange(dictionary.Values);
             SOPackageEngine packageEngine = CreatePackageEngine(graph);
-            IList<SOPackageEngine.PackSet> producedPackages = packageEngine.Pack(orderInfo);
-            return producedPackages;
+            return packageEngine.Pack(orderInfo);
         }
 
         /// <summary>
