@@ -18,10 +18,7 @@ namespace DorriDor
 		/// </summary>
 		public static string GetMd5Sum(params string[] str)
 		{
-			var joined = string.Join(string.Empty, str);
-			var md5Value = GetMd5Sum(joined);
-
-			return md5Value;
+			return GetMd5Sum(string.Join(string.Empty, str));
 		}
 
 		public static string GetMd5Sum(string str)

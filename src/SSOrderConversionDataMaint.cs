@@ -80,16 +80,12 @@ namespace DorriDor
         public Dictionary<SSMappingKey, List<Dictionary<string, object>>> GetEntity(string entityType, string entityNbr)
         {
             SOOrder soOrder = SOOrder.SelectSingle(entityType, entityNbr);
-            Dictionary<SSMappingKey, List<Dictionary<string, object>>> result = GetOrder(soOrder);
-
-            return result;
+            return GetOrder(soOrder);
         }
 
         public Dictionary<SSMappingKey, List<Dictionary<string, object>>> GetEntity(SOOrder entity)
         {
-            Dictionary<SSMappingKey, List<Dictionary<string, object>>> result = GetOrder(entity);
-
-            return result;
+            return GetOrder(entity);
         }
         #endregion
 

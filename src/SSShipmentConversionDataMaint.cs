@@ -81,15 +81,11 @@ namespace DorriDor
          string entityNbr)
       {
          SOShipment entity = Shipment.SelectSingle(entityType, entityNbr);
-         Dictionary<SSMappingKey, List<Dictionary<string, object>>> entityResults =
-            this.GetShipment(entity);
-         return entityResults;
+         return this.GetShipment(entity);
       }
       public Dictionary<SSMappingKey, List<Dictionary<string, object>>> GetEntity(SOShipment entity)
       {
-         Dictionary<SSMappingKey, List<Dictionary<string, object>>> entityResults =
-            this.GetShipment(entity);
-         return entityResults;
+         return this.GetShipment(entity);
       }
 
       private Dictionary<SSMappingKey, List<Dictionary<string, object>>> GetShipment(SOShipment entity)
