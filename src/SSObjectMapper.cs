@@ -155,15 +155,15 @@ namespace DorriDor
 								// and 2.50 give 12.50.
 								if (request.EntityType == "Shipment" && request.FreightAmountSource == "O")
 								{
-									var ofreightAmt = request.FreightPrice ?? 0;
-									var ofuel = request.PremiumFreight ?? 0;
-									cData = ofreightAmt + ofuel;
+									var orderFreightPrice = request.FreightPrice ?? 0;
+									var orderPremiumFreight = request.PremiumFreight ?? 0;
+									cData = orderFreightPrice + orderPremiumFreight;
 								}
 								else
 								{
 									var freightAmt = Convert.ToDecimal(cData.ToString() ?? "0.00");
-									var fuel = request.PremiumFreight ?? 0;
-									cData = freightAmt + fuel;
+									var premiumFreight = request.PremiumFreight ?? 0;
+									cData = freightAmt + premiumFreight;
 								}
 							}
 						}
